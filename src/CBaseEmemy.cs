@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using E = GameEnum;
 
 public class CBaseEmemy : CBaseUnit, IBaseEnemy
 {

@@ -1,4 +1,4 @@
-using TalbeMex;
+using MacaronSDK;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

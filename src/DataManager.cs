@@ -400,6 +400,7 @@ public class DataManager : MonoBehaviour
 
         SoundManager.Instance.PlaySFXSound("SFX_IWillKillYou");
         ShowProgress.text = "COMPLETE";
+        Application.LoadLevelAsync(1);
     }
 
     #region DataRequest

@@ -1,4 +1,4 @@
-using TalbeMex;
+using MacaronSDK;
 using UnityEngine;
 using UnityEngine.UI;
 

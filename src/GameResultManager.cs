@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using TalbeMex;
+using MacaronSDK;
 using UnityEngine;
 using UnityEngine.UI;
 

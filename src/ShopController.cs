@@ -260,7 +260,7 @@ public class ShopController : MonoBehaviour {
 
 	public void SetCurrentCostume(CostumeData data){
        
-		if (data._type == E.COSTUME.NORMAL) {
+		if (data._type == E.COSTUMETYPE.FREE) {
 			_costumeOnOff.SetActive (false);
 		} else {
 			_costumeOnOff.SetActive (true);

@@ -137,7 +137,7 @@ public class TitleManager : MonoBehaviour {
                 if(!_showNotice)
                 {
                     _showNotice = true;
-                    TalbeMex.TapjoyManager.ShowPlacement("AppLaunch");
+                    MacaronSDK.TapjoyManager.ShowPlacement("AppLaunch");
                 }
                 
             }
@@ -160,7 +160,7 @@ public class TitleManager : MonoBehaviour {
         {
             _showNotice = true;
             yield return new WaitForSeconds(0.5f);
-            TalbeMex.TapjoyManager.ShowPlacement("AppLaunch");
+            MacaronSDK.TapjoyManager.ShowPlacement("AppLaunch");
         }
         
     }
@@ -548,7 +548,7 @@ public class TitleManager : MonoBehaviour {
 
 	public void OnOfferwall()
 	{
-		TalbeMex.TapjoyManager.ShowOffers();
+		MacaronSDK.TapjoyManager.ShowOffers();
 	}
 
 
@@ -640,7 +640,7 @@ public class TitleManager : MonoBehaviour {
 	{
         SoundManager.Instance.PlaySFXSound("SFX_bt_ok");
 
-		TalbeMex.NativeShareManager.Instance.ShareMedia("DEVLIL EATER", "DEVIL EATER");
+		MacaronSDK.NativeShareManager.Instance.ShareMedia("DEVLIL EATER", "DEVIL EATER");
 	}
 	IEnumerator GameStart()
 	{
@@ -659,13 +659,13 @@ public class TitleManager : MonoBehaviour {
 	public void OnAchievenemtOpen()
 	{
 		SoundManager.Instance.PlaySFXSound("SFX_bt_ok");
-        TalbeMex.SocialManager.Instance.OpenAchievements();
+        MacaronSDK.SocialManager.Instance.OpenAchievements();
 	}
 
 	public void OnLeaderboardOpen()
 	{
         SoundManager.Instance.PlaySFXSound("SFX_bt_ok");
-        TalbeMex.SocialManager.Instance.OpenLeaderBoard();
+        MacaronSDK.SocialManager.Instance.OpenLeaderBoard();
 	}
 
 	public void OnEveryplayFold()
@@ -683,13 +683,13 @@ public class TitleManager : MonoBehaviour {
 	public void EveryplayStop()
 	{
 		SoundManager.Instance.PlaySFXSound("SFX_bt_ok");
-		TalbeMex.EveryplayManager.Instance.StopRecording();
+		MacaronSDK.EveryplayManager.Instance.StopRecording();
 	}
 
 	public void EveryplayOpen()
 	{
 		SoundManager.Instance.PlaySFXSound("SFX_bt_ok");
-		TalbeMex.EveryplayManager.Instance.OpenEveryPlay();
+		MacaronSDK.EveryplayManager.Instance.OpenEveryPlay();
 	}
 	
 	public void EventCreditOn()
@@ -720,7 +720,7 @@ public class TitleManager : MonoBehaviour {
 		CallbackDelegate loadToCloud = delegate(object value){
 
 			PopupManager.Instance.SetActiveFalse(false);
-			TalbeMex.Preloader.ShowPreloader("Loading...", string.Empty);
+			MacaronSDK.Preloader.ShowPreloader("Loading...", string.Empty);
 			LoadFromCloud();
 		};
 
@@ -735,7 +735,7 @@ public class TitleManager : MonoBehaviour {
 	{
         CloudSaveManager.Instance.LoadSavedGame(delegate (DataClass saveBundle)
         {
-            TalbeMex.Preloader.HidePreloader();
+            MacaronSDK.Preloader.HidePreloader();
             if (saveBundle != null)
             {
                 saveBundle.SaveDataToGLManager();
@@ -762,7 +762,7 @@ public class TitleManager : MonoBehaviour {
 		string restoredItem = string.Empty;
 		bool restoredState = false;
 
-		System.Action<TalbeMex.IAPManager.RestoreResult> callBackHandler = delegate(TalbeMex.IAPManager.RestoreResult result) 
+		System.Action<MacaronSDK.IAPManager.RestoreResult> callBackHandler = delegate(MacaronSDK.IAPManager.RestoreResult result) 
 		{
 			for(int j = 0; j < SA_Singleton<AndroidInAppPurchaseManager>.Instance.inventory.products.Count; j++)
 	        {
@@ -794,7 +794,7 @@ public class TitleManager : MonoBehaviour {
 	        }
 		};
 
-		TalbeMex.IAPManager.Restore(callBackHandler, string.Empty, string.Empty);
+		MacaronSDK.IAPManager.Restore(callBackHandler, string.Empty, string.Empty);
 
 		Application.LoadLevelAsync(1);
 	}
@@ -816,13 +816,13 @@ public class TitleManager : MonoBehaviour {
 
 	public void SaveToCloud()
 	{
-		TalbeMex.Preloader.ShowPreloader("Loading...", string.Empty);
+		MacaronSDK.Preloader.ShowPreloader("Loading...", string.Empty);
 		CloudSaveManager.Instance.SaveGame(CloudSaved);
 	}
 
     private void CloudSaved(DataClass data)
     {
-        TalbeMex.Preloader.HidePreloader();
+        MacaronSDK.Preloader.HidePreloader();
 
         CallbackDelegate callback = delegate (object value)
         {

@@ -1,0 +1,18 @@
+// Stands in for Stan's Assets Android Native's AndroidNotificationManager (local notifications).
+// Keeps the scheduled notifications in Scheduled; cancel-all clears it.
+using System.Collections.Generic;
+
+public class AndroidNotificationManager
+{
+	public List<(string title, string message, int seconds)> Scheduled = new List<(string title, string message, int seconds)>();
+
+	public void ScheduleLocalNotification(string title, string message, int seconds)
+	{
+		Scheduled.Add((title, message, seconds));
+	}
+
+	public void CancelAllLocalNotifications()
+	{
+		Scheduled.Clear();
+	}
+}

@@ -1,0 +1,76 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Text;
+using WELROFEN;
+using Xunit;
+
+public class WelrofenTests
+{
+	[Fact]
+	public void SecureNumbersKeepTheirValueThroughArithmetic()
+	{
+		LCInt i = 41;
+		i++;
+		i = i * 2 - 4;
+		Assert.Equal(80, (int)i);
+		LCFloat f = 1.5f;
+		f = f * 3f + 0.25f;
+		Assert.Equal(4.75f, (float)f);
+		LCDouble d = 2.5;
+		d = d / 2.0 - 0.25;
+		Assert.Equal(1.0, (double)d);
+		Assert.True(i == new LCInt(80));
+	}
+
+	[Fact]
+	public void SecurityEncryptsRecognisesItsHeaderAndDecryptsBack()
+	{
+		byte[] plain = Encoding.UTF8.GetBytes("key,ko_KR,en_US\nTEXT_A,가,A\n");
+		byte[] sealedBytes = LCSecurity.EncryptBytesByLCAES(plain);
+		Assert.True(LCSecurity.IsEncryptedByLCAES(sealedBytes));
+		Assert.False(LCSecurity.IsEncryptedByLCAES(plain));
+		byte[] back = LCSecurity.DecryptBytesByLCAES(sealedBytes);
+		// Zero padding: the block is filled with zeros after the text.
+		Assert.Equal(plain, new ArraySegment<byte>(back, 0, plain.Length).ToArray());
+		Assert.All(new ArraySegment<byte>(back, plain.Length, back.Length - plain.Length), b => Assert.Equal(0, b));
+	}
+
+	[Fact]
+	public void JoinRequestFinishesTrueWhenAllSucceedAndFalseOnceOnTheFirstFailure()
+	{
+		List<bool> results = new List<bool>();
+		LCCallback.JoinRequest(ok => results.Add(ok), done => done(true), done => done(true));
+		Assert.Equal(new[] { true }, results);
+
+		results.Clear();
+		LCCallback.JoinRequest(ok => results.Add(ok), done => done(false), done => done(true), done => done(false));
+		Assert.Equal(new[] { false }, results);
+	}
+
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void DataIOManagerSavesATableAndLoadsTheSameTableBack(bool encrypted)
+	{
+		using (new TempStorage())
+		{
+			List<Hashtable> table = new List<Hashtable>
+			{
+				new Hashtable { { "saveKey", "Coin" }, { "saveValue", "1200" } },
+				new Hashtable { { "saveKey", "Desc" }, { "saveValue", "a, \"quoted\"\nline" } },
+			};
+			string csv;
+			Assert.True(LCStringParser.ParseTableListToCSV(table, out csv, new List<string> { "saveKey", "saveValue" }));
+			DataIOManager.isEncryptWhenSave = encrypted;
+			try { Assert.True(DataIOManager.SaveCSVToStorage("Table", csv)); }
+			finally { DataIOManager.isEncryptWhenSave = false; }
+
+			List<Hashtable> back;
+			Assert.True(LCStringParser.ParseCSVToTableList(DataIOManager.LoadCSVFromStorage("Table"), out back, "saveKey"));
+			Assert.Equal(2, back.Count);
+			Assert.Equal("1200", back[0]["saveValue"]);
+			Assert.Equal("a, \"quoted\"\nline", back[1]["saveValue"]);
+		}
+	}
+}

@@ -19,6 +19,7 @@ namespace UnityEngine
 		static readonly Dictionary<string, MethodInfo> _methods = new Dictionary<string, MethodInfo>();
 		static List<GameObject> _sceneObjects = new List<GameObject>();
 		static bool _loading;
+		static readonly List<Component> _filling = new List<Component>();
 		static int _suspend;
 		static int _pendingScene = -1;
 		static AsyncOperation _pendingOperation;
@@ -319,6 +320,8 @@ namespace UnityEngine
 			if (typeof(Transform).IsAssignableFrom(type)) return Blank(owner, name, true).transform;
 			if (typeof(Component).IsAssignableFrom(type))
 			{
+				foreach (Component c in _filling)
+					if (type.IsInstanceOfType(c)) return c;   // a blank that refers back to one being filled
 				if (sceneLookup && !IsEngineType(type))
 				{
 					Component found = null;
@@ -329,7 +332,9 @@ namespace UnityEngine
 					if (count == 1) return found;
 				}
 				if (type.IsAbstract) return null;
-				return AddBlankComponent(Blank(owner, name, IsEngineType(type)), type);
+				// A lone game component that the scene lacks stays inactive (its Awake could take over a singleton);
+				// the entries of a list are active, as a panel's items would be.
+				return AddBlankComponent(Blank(owner, name, IsEngineType(type) || !sceneLookup), type);
 			}
 			if (type.IsAbstract) return null;
 			Object asset = (Object)Activator.CreateInstance(type, true);
@@ -353,9 +358,10 @@ namespace UnityEngine
 			try
 			{
 				c = go.AddComponent(type);
+				_filling.Add(c);
 				FillReferences(c);
 			}
-			finally { _suspend--; }
+			finally { _suspend--; _filling.Remove(go.GetComponent(type)); }
 			ComponentAdded(c);
 			return c;
 		}

@@ -36,23 +36,22 @@ public class EnemyBoss : CBaseUnit
 	public GameObject _lazer;
 	public ParticleSystem _lazerEffect;
 
-	public float _maxHP;
-	public float _killCP;
-	public int _minGold;
-	public int _maxGold;
-	public List<Sequence> _aiSeqData;
-	public int _aiState = 0;
-	public bool _aiWait = false;
+	private float _maxHP;
+	private float _killCP;
+	private int _minGold;
+	private int _maxGold;
+	private List<Sequence> _aiSeqData;
+	private int _aiState;
+	private bool _aiWait;
+	private static readonly string[] _bossNames = { "MURMUR", "BORMOS", "LETHE", "PLUTON" };
+	private int _kind;
+	private bool _isLastBoss;
 
 	public bool IsMiss { get; set; }
 	public bool IsFly { get; set; }
 	public bool IsSecret { get; set; }
 	public bool IsSpiritGaurd { get; set; }
 	public bool IsHellFireGaurd { get; set; }
-
-	private static readonly string[] _bossNames = { "MURMUR", "BORMOS", "LETHE", "PLUTON" };
-	private int _kind;
-	private bool _isLastBoss;
 
 	public void EnemySummon(EnemyData enemyData, int area, float mult, bool isLastBoss)
 	{
@@ -130,7 +129,10 @@ public class EnemyBoss : CBaseUnit
 
 	public bool UnitSkillDamaged(int damage, float time)
 	{
-		return Hit(damage, _skillHitEffect, false);
+		bool isHit = UnitDamaged(damage, false, false);
+		if (isHit)
+			_skillHitEffect.Play();
+		return isHit;
 	}
 
 	public void UnitCounterDamaged(float multiple = 1.0f)

@@ -10,6 +10,9 @@ public class WWWManager : MonoBehaviour
 	public delegate void OnHttpRequest(WWW www);
 	public event OnHttpRequest _OnHttpRequest;
 
+	//요청을 보낼 서버 주소. 주소의 경로(/Web/Devil/...)는 그대로 두고 서버만 바꾼다. (기본: 이 컴퓨터)
+	public string _server = "http://127.0.0.1";
+
 	void Awake()
 	{
 		if (_instance == null)
@@ -25,7 +28,7 @@ public class WWWManager : MonoBehaviour
 
 	public IEnumerator RequestURL(string url)
 	{
-		WWW www = new WWW(url);
+		WWW www = new WWW(_server + new System.Uri(url).PathAndQuery);
 		yield return www;
 
 		if (_OnHttpRequest != null)

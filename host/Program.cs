@@ -59,6 +59,6 @@ public static class Program
 	static void Show()
 	{
 		foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>())
-			if (!string.IsNullOrEmpty(text.text)) Console.WriteLine(text.name + ": " + text.text);
+			if (!string.IsNullOrEmpty(text.text) && Engine.Visible(text.gameObject)) Console.WriteLine(text.name + ": " + text.text);
 	}
 }

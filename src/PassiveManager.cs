@@ -102,14 +102,26 @@ public class PassiveManager : MonoBehaviour
 		_passiveList.Remove(id);
 	}
 
-	//켜져 있는 패시브의 합. 패시브의 _type 이 더할 PassiveEffect 필드 이름이다.
+	//켜져 있는 패시브와 업그레이드 레벨로 열린 패시브의 합. 패시브의 _type 이 더할 PassiveEffect 필드 이름이다.
 	public PassiveEffect GetPassiveData()
 	{
 		PassiveEffect effect = new PassiveEffect();
 
-		for (int i = 0; i < _passiveList.Count; i++)
+		//업그레이드 칸처럼 레벨이 _unlockLevel 을 넘으면 열린다. (공격, 속도, 방어 순서)
+		List<string> passive = new List<string>(_passiveList);
+		int[] level = { DataManager.Instance.PlayerAtkLv, DataManager.Instance.PlayerSpeedLv, DataManager.Instance.PlayerDefLv };
+		for (int i = 0; i < level.Length; i++)
 		{
-			PassiveData data = DataManager.Instance.GetPassiveData(_passiveList[i]);
+			foreach (Passive unlock in DataManager.Instance._upgradeData[i]._data._skillUnlock)
+			{
+				if (level[i] > unlock._unlockLevel)
+					passive.Add(unlock._passive);
+			}
+		}
+
+		for (int i = 0; i < passive.Count; i++)
+		{
+			PassiveData data = DataManager.Instance.GetPassiveData(passive[i]);
 			switch (data._type)
 			{
 				case "totalDmgUp":

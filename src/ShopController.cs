@@ -363,7 +363,7 @@ public class ShopController : MonoBehaviour {
 								DataManager.Instance.SetItemData (DataManager.Instance._inAppWeaponData ["package_wep"].index, false);
 								PlayerPrefs.SetInt ("package_wep", 1);
 								DataManager.Instance.PlayerEquipID = DataManager.Instance._inAppWeaponData ["package_wep"].index;
-								PassiveManager.Instance.SetCostumeData (DataManager.Instance.PlayerEquipID);
+								PassiveManager.Instance.SetPassiveData ();
 								Purchased ("package_wep");
 								break;
 							case 7: //Billing warning: item already owned...
@@ -372,7 +372,7 @@ public class ShopController : MonoBehaviour {
 								DataManager.Instance.SetItemData (DataManager.Instance._inAppWeaponData ["package_wep"].index, false);
 								PlayerPrefs.SetInt ("package_wep", 1);
 								DataManager.Instance.PlayerEquipID = DataManager.Instance._inAppWeaponData ["package_wep"].index;
-								PassiveManager.Instance.SetCostumeData (DataManager.Instance.PlayerEquipID);
+								PassiveManager.Instance.SetPassiveData ();
 								Restored ("package_wep");
 								break;
 							case -1005:	// User Cancled

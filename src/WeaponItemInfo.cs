@@ -74,7 +74,7 @@ public class WeaponItemInfo : MonoBehaviour
 		}
 		for (int j = 0; j < _skillObj.Count; j++)
 		{
-			if (j == passive.Count)
+			if (j >= passive.Count)
 			{
 				_skillIcon[j].gameObject.SetActive(value: false);
 				_skillName[j].gameObject.SetActive(value: false);

@@ -519,6 +519,14 @@ namespace UnityEngine
 
 		// ---- for the host and tests: what a button, an animation event or a person does ----
 
+		/// Whether a person would see the object: active, and, for a blank made for an empty reference, its owner seen too.
+		public static bool Visible(GameObject go)
+		{
+			if (!go.activeInHierarchy) return false;
+			GameObject owner = go.transform.root.gameObject._blankOwner;
+			return owner == null || Visible(owner);
+		}
+
 		/// The scene's component of the named class (an active one first).
 		public static Component FindComponent(string typeName)
 		{

@@ -11,6 +11,9 @@ public static class Scenes
 	{
 		Engine.RegisterScene(0, Boot);
 		Engine.RegisterScene(1, Title);
+		Engine.RegisterScene(2, Game);
+		Engine.RegisterScene(3, Ending);
+		Engine.RegisterScene(4, Loading);
 	}
 
 	static T Add<T>(string name, Transform parent = null, bool active = true) where T : Component
@@ -19,6 +22,15 @@ public static class Scenes
 		if (parent != null) go.transform.SetParent(parent, false);
 		go.SetActive(active);
 		return go.AddComponent<T>();
+	}
+
+	/// A popup (inactive) whose texts are its children, so they show and hide with it.
+	static T Popup<T>(string name, Transform parent) where T : Component
+	{
+		T popup = Add<T>(name, parent, false);
+		foreach (System.Reflection.FieldInfo f in typeof(T).GetFields())
+			if (f.FieldType == typeof(Text)) f.SetValue(popup, Add<Text>(f.Name, popup.transform));
+		return popup;
 	}
 
 	static TextAsset Data(string name) { return Resources.Load<TextAsset>(name); }
@@ -87,6 +99,15 @@ public static class Scenes
 		AchievemantController achieve = Add<AchievemantController>("Achievement", null, false);
 		achieve._achieveList = Items<AchivemantItemInfo>("AchieveItem", CsvRows("AchieveData"), achieve.transform);
 		achieve._dailyList = Items<AchivemantItemInfo>("DailyItem", CsvRows("DailyAchieveData"), achieve.transform);
+		// each row holds its texts, so a hidden (taken) row hides them
+		foreach (List<AchivemantItemInfo> rows in new[] { achieve._achieveList, achieve._dailyList })
+		foreach (AchivemantItemInfo item in rows)
+		{
+			item._nameText = Add<Text>("Name", item.transform);
+			item._descText = Add<Text>("Desc", item.transform);
+			item._currentProgress = Add<Text>("Progress", item.transform);
+			item._rewardText = Add<Text>("Reward", item.transform);
+		}
 		return achieve;
 	}
 
@@ -128,15 +149,15 @@ public static class Scenes
 
 		PopupManager popups = Add<PopupManager>("PopupManager");
 		Transform p = popups.transform;
-		popups._buffPopUp = Add<PopupBuff>("PopupBuff", p, false);
-		popups._goldPopUp = Add<PopupGold>("PopupGold", p, false);
-		popups._errorPopUp = Add<PopupError>("PopupError", p, false);
-		popups._exitPopUp = Add<PopUpExit>("PopUpExit", p, false);
-		popups._reviewPopUp = Add<PopupReview>("PopupReview", p, false);
-		popups._canSkipPopUp = Add<PopupCanSkip>("PopupCanSkip", p, false);
-		popups._angelShopPopUp = Add<PopupStarterPackOne>("PopupStarterPackOne", p, false);
-		popups._angelShopConfirmPopup = Add<PopUpAngelConfirm>("PopUpAngelConfirm", p, false);
-		popups._exitAngelShopPopUp = Add<PopUpExit>("PopUpExitAngelShop", p, false);
+		popups._buffPopUp = Popup<PopupBuff>("PopupBuff", p);
+		popups._goldPopUp = Popup<PopupGold>("PopupGold", p);
+		popups._errorPopUp = Popup<PopupError>("PopupError", p);
+		popups._exitPopUp = Popup<PopUpExit>("PopUpExit", p);
+		popups._reviewPopUp = Popup<PopupReview>("PopupReview", p);
+		popups._canSkipPopUp = Popup<PopupCanSkip>("PopupCanSkip", p);
+		popups._angelShopPopUp = Popup<PopupStarterPackOne>("PopupStarterPackOne", p);
+		popups._angelShopConfirmPopup = Popup<PopUpAngelConfirm>("PopUpAngelConfirm", p);
+		popups._exitAngelShopPopUp = Popup<PopUpExit>("PopUpExitAngelShop", p);
 		popups._toastPopUp = new GameObject("Toast");
 		popups._toastPopUp.transform.SetParent(p, false);
 		popups._toastPopUp.SetActive(false);
@@ -150,9 +171,165 @@ public static class Scenes
 		title._shopController = Shop();
 		title._optionController_aos = Add<OptionController>("Option");
 		title._optionController_ios = title._optionController_aos;
+		// the panel holds its texts, so they show only while it is open (its Awake closes it)
+		foreach (System.Reflection.FieldInfo f in typeof(OptionController).GetFields())
+			if (f.FieldType == typeof(Text)) f.SetValue(title._optionController_aos, Add<Text>(f.Name, title._optionController_aos.transform));
 		title._achievemantController = Achievements();
 		title._achievemantControllerObject = title._achievemantController.gameObject;
 		title._miniMap = Add<SkipMinimapController>("MiniMap", null, false);
 		title._creditCanvas = Add<CreditManager>("Credit", null, false);
+	}
+
+	/// Scene 2, game. Prefabs (shots, drains) are objects of the scene too; the clip events are called by the driver.
+	static void Game()
+	{
+		GameManager game = Add<GameManager>("GameManager");
+		game._camera = Add<Camera>("Main Camera");
+		game._camera.gameObject.AddComponent<CameraShake>();
+		game._soulDrainObjs = Items<ObjectDrain>("SoulDrain", 30, null, false).ConvertAll(x => x.gameObject).ToArray();
+		game._coinDrainObjs = Items<CoinDrain>("CoinDrain", 5, null, false).ConvertAll(x => x.gameObject).ToArray();
+		foreach (GameObject coin in game._coinDrainObjs) coin.AddComponent<Rigidbody2D>();
+
+		UnitPlayer player = Add<UnitPlayer>("Player");
+		game._playerObject = player.gameObject;
+		player._playerJson = Data("PlayerData");
+		player._animator = Add<Animator>("PlayerModel", player.transform);
+		player._animator.gameObject.AddComponent<PlayerAnimationEvent>();
+		JSONNode states = Rows("PlayerData", "PlayerStateData");
+		List<AnimationClip> clips = new List<AnimationClip>();
+		for (int i = 0; i < states.Count; i++)
+			clips.Add(new AnimationClip { name = "Player_" + states[i]["name"], length = Mathf.Max(states[i]["stateOverTime"].AsFloat, 0.5f) });
+		player._animator.runtimeAnimatorController = new RuntimeAnimatorController { animationClips = clips.ToArray() };
+		Animator shield = Add<Animator>("AdShield", player.transform, false);
+		shield.runtimeAnimatorController = new RuntimeAnimatorController { animationClips = new[] { new AnimationClip { name = "Shield_Play", length = 1f } } };
+		player._adShieldObject = shield.gameObject;
+
+		game._mobSkillFireball = Shot("Fireball", player.gameObject);
+		game._mobSkillMeteo = Shot("Meteo", player.gameObject);
+		game._mobSkillWindKnife = Shot("WindKnife", player.gameObject);
+		game._mobSkillDeadScythe = new[] { Shot("DeadScythe0", player.gameObject), Shot("DeadScythe1", player.gameObject), Shot("DeadScythe2", player.gameObject) };
+		game._mobSkillDarkball = Shot("Darkball", player.gameObject);
+		game._mobSkillDarkballBezier = Add<DarkballBezier>("DarkballBezier").gameObject;
+		game._mobSkillDarkballBezier.GetComponent<DarkballBezier>()._endObject = player.gameObject;
+		game._mobSkillEnergyBeam = Shot("EnergyBeam", player.gameObject);
+		game._mobSkillBigEnergyBeam = Shot("BigEnergyBeam", player.gameObject);
+		game._mobSkillBat = Shot("Bat", player.gameObject);
+
+		EnemyManager enemies = Add<EnemyManager>("EnemyManager");
+		enemies._enemyDead = new List<CBaseEmemy> { Enemy(0), Enemy(1), Enemy(2) };
+		enemies._enemyLive = new List<CBaseEmemy>();
+		enemies._enemyWalkOut = new List<CBaseEmemy>();
+		enemies._bossEnemy = Boss(game);
+
+		GameUI();
+		Shop();
+		Achievements();
+		Add<SkipMinimapController>("MiniMap", null, false);
+		Result();
+		Add<GamePauseManager>("GamePause", null, false);
+		Add<TextBoxManager>("TextBox", null, false);
+		Add<DisplayDamageManager>("DisplayDamage");
+		Add<DamagedScreenEffect>("DamagedScreenEffect");
+		Add<SkillGaugeController>("SkillGauge");
+		Add<BackgroundChanger>("Background");
+		DarkGauge dark = Add<DarkGauge>("DarkGauge");
+		dark._darkGauge = Add<Image>("DarkGaugeImage", dark.transform);
+		dark._darkGauge.sprite = new Sprite();
+	}
+
+	/// Scene 3, ending: EndingManager with the four lines of the ending talk (shown by its EventEndingEnd) and the
+	/// infinity-mode button, both hidden until the talk.
+	static void Ending()
+	{
+		EndingManager ending = Add<EndingManager>("EndingManager");
+		ending._endingText = Items<Text>("EndingText", 4, ending.transform, false).ToArray();
+		ending._goInfinityButton = new GameObject("GoInfinityButton");
+		ending._goInfinityButton.SetActive(false);
+	}
+
+	/// Scene 4, loading: LoadingManager, which loads the ending.
+	static void Loading()
+	{
+		Add<LoadingManager>("LoadingManager");
+	}
+
+	/// The boss: one model for each kind (Boss1-4, the last boss) with its animator, its clip events and a head the camera
+	/// zooms at; the pendants and the stone Elise (inactive until she appears), whose clips call the boss's events too.
+	static EnemyBoss Boss(GameManager game)
+	{
+		EnemyBoss boss = Add<EnemyBoss>("EnemyBoss");
+		boss._bosses = new GameObject[5];
+		boss._bossHeads = new GameObject[5];
+		for (int i = 0; i < 5; i++)
+		{
+			Animator model = Add<Animator>("Boss" + (i + 1), boss.transform, false);
+			model.gameObject.AddComponent<EnemyBossAnimationEvent>()._bossEnemy = boss;
+			boss._bosses[i] = model.gameObject;
+			boss._bossHeads[i] = new GameObject("Head");
+			boss._bossHeads[i].transform.SetParent(model.transform, false);
+			boss._bossHeads[i].transform.localPosition = new Vector3(0f, 2f, 0f);
+		}
+		game._pendantsAnim = Add<Animator>("Pendants");
+		game._pendantsAnim.gameObject.AddComponent<EnemyBossAnimationEvent>()._bossEnemy = boss;
+		game._stoneElise = Add<Animator>("StoneElise", null, false);
+		game._stoneElise.gameObject.AddComponent<EnemyBossAnimationEvent>()._bossEnemy = boss;
+		return boss;
+	}
+
+	/// The result screen (hidden until the game ends) holding its texts, the kill count, the ads monster with its reward
+	/// and the ad cool time; the coin animator carries the clip event that doubles the coins.
+	static void Result()
+	{
+		GameResultManager result = Popup<GameResultManager>("GameResult", null);
+		Transform t = result.transform;
+		result._scoreText = Add<ScoreResultManager>("ScoreResult", t);
+		result._scoreText._killCountText = Add<Text>("KillCount", result._scoreText.transform);
+		result._adsMonsterScript = Add<AdsMonster>("AdsMonster", t);
+		result._adsMonsterScript._adsRewardText = Add<Text>("AdsReward", result._adsMonsterScript.transform);
+		result._coolTime = Add<AdsCoolTime>("AdsCoolTime", t, false);
+		result._coolTime._timeText = Add<Text>("CoolTime", result._coolTime.transform);
+		result._coinState = Add<Animator>("CoinState", t, false);
+		result._coinState.gameObject.AddComponent<CoinDoubler>()._resultManager = result;
+	}
+
+	/// The game's UI: the tutorial's arrows (each shown at its step) start hidden.
+	static UIManager GameUI()
+	{
+		UIManager ui = Add<UIManager>("UIManager");
+		ui._tutorialArrow = new GameObject[8];
+		for (int i = 0; i < 8; i++)
+		{
+			ui._tutorialArrow[i] = new GameObject("TutorialArrow" + i);
+			ui._tutorialArrow[i].SetActive(false);
+		}
+		return ui;
+	}
+
+	/// A shot prefab that flies at the player.
+	static GameObject Shot(string name, GameObject target)
+	{
+		FireballAttack shot = Add<FireballAttack>(name);
+		shot._endObject = target;
+		return shot.gameObject;
+	}
+
+	/// A pooled enemy: one model for each kind (GUARDIAN, SWIFTER, WITCH, TANKER, GOLD, other) with its animator, its clip
+	/// events and a body and weapon the hits aim at, and one hp bar for each; it waits off the field.
+	static CBaseEmemy Enemy(int n)
+	{
+		CBaseEmemy enemy = Add<CBaseEmemy>("Enemy" + n);
+		enemy.transform.localPosition = new Vector3(10f, -2f, 0f);
+		enemy._monsters = new GameObject[6];
+		enemy._hpbars = new GameObject[6];
+		for (int i = 0; i < 6; i++)
+		{
+			Animator model = Add<Animator>("Model" + i, enemy.transform, false);
+			model.gameObject.AddComponent<EnemyAnimationEvent>()._baseEnemy = enemy;
+			Add<SkinnedMeshRenderer>(i == 2 ? "monster" : "Monster", model.transform);
+			Add<MeshRenderer>("Weapon", model.transform);
+			enemy._monsters[i] = model.gameObject;
+			enemy._hpbars[i] = Add<EnemyHP>("HpBar" + i, enemy.transform, false).gameObject;
+		}
+		return enemy;
 	}
 }

@@ -23,7 +23,7 @@ public class AchievemantManager : MonoBehaviour
 	public List<AchievemantData> _achieveClear = new List<AchievemantData>();
 
 	//지금 씬의 업적 창 (CheckAchievement 때 등록된다)
-	[HideInInspector]
+	[NonSerialized]
 	public AchievemantController _controller;
 
 	void Awake()

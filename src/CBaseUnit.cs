@@ -36,6 +36,7 @@ public class CBaseUnit : MonoBehaviour
 		if (state == E.UNITSTATE.GUARD)
 		{
 			_animator.SetBool(key + "_Bool", true);
+			_isGuardMode = true;
 		}
 
 		_canChangeState = false;

@@ -881,6 +881,7 @@ public class GameManager : MonoBehaviour
             rigidbody.AddForce(new Vector2(UnityEngine.Random.Range(150, 100), UnityEngine.Random.Range(200, 250)));
             CoinDrain cd = _coinDrainObjs[_coinDrainOrder].GetComponent<CoinDrain>();
             cd._goal = _coinGoal;
+            cd._amount = 1;
 
             if (decimals > 5)
             {

@@ -582,7 +582,7 @@ public class TitleManager : MonoBehaviour {
 
 	public void OnOptionClose()
 	{
-		PopupManager.Instance._currentActivePopUp.Remove(gameObject);
+		PopupManager.Instance._currentActivePopUp.Remove(_optionController_aos.gameObject);
 
 		SoundManager.Instance.PlaySFXSound("SFX_bt_cancel");
 

@@ -1,5 +1,5 @@
 // Stands in for Stan's Assets Android Native's AndroidNotificationManager (local notifications).
-// Keeps the scheduled notifications in Scheduled; cancel-all clears it.
+// Keeps the scheduled notifications in Scheduled (and prints each one); cancel-all clears it.
 using System.Collections.Generic;
 
 public class AndroidNotificationManager
@@ -9,6 +9,7 @@ public class AndroidNotificationManager
 	public void ScheduleLocalNotification(string title, string message, int seconds)
 	{
 		Scheduled.Add((title, message, seconds));
+		System.Console.WriteLine("Notification scheduled in " + seconds + " s: " + title + ": " + message);
 	}
 
 	public void CancelAllLocalNotifications()

@@ -546,9 +546,16 @@ namespace UnityEngine
 		{
 			MethodInfo found = null;
 			foreach (MethodInfo m in target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public))
-				if (m.Name == method && m.GetParameters().Length == (arg == null ? 0 : 1)) { found = m; break; }
+				if (m.Name == method && Fits(m.GetParameters(), arg == null ? 0 : 1)) { found = m; break; }
 			if (found == null) throw new MissingMethodException(target.GetType().Name, method);
 			return Invoke(target, found, Arguments(found, arg == null ? new object[0] : new object[] { arg }));
+		}
+
+		/// Whether a method takes this many arguments, the rest having defaults (an event clip may leave them out).
+		static bool Fits(ParameterInfo[] ps, int given)
+		{
+			for (int i = given; i < ps.Length; i++) if (!ps[i].IsOptional) return false;
+			return ps.Length >= given;
 		}
 	}
 }

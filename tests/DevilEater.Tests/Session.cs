@@ -17,7 +17,11 @@ public sealed class Session : IDisposable
 		Engine.Reset();
 		UnityEngine.Random.InitState(1);
 		Program.Start();
-		if (toTitle) Until(() => Engine.LoadedScene == 1);
+		if (toTitle)
+		{
+			Until(() => Engine.LoadedScene == 1);
+			Engine.Frame();   // the title's Start
+		}
 	}
 
 	/// Ends this run and starts the program again on the same storage, as a person restarting the app.

@@ -226,6 +226,7 @@ public class ShopTests
 		{
 			try
 			{
+				IAPManager.Calls.Clear();
 				Data.SetUserAchieveProgress(E.ACHIEVEMANT.PLAYCOUNT, 3);
 				Data._coin = 100;
 				s.Do("TitleManager.OnShopOpen");

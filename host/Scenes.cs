@@ -276,8 +276,9 @@ public static class Scenes
 		return boss;
 	}
 
-	/// The result screen (hidden until the game ends) holding its texts, the kill count, the ads monster with its reward
-	/// and the ad cool time; the coin animator carries the clip event that doubles the coins.
+	/// The result screen (hidden until the game ends) holding its texts, the kill count, the ads monster with its reward,
+	/// the ad cool time and the new-best mark (hidden until a new best); the coin animator carries the clip event that
+	/// doubles the coins.
 	static void Result()
 	{
 		GameResultManager result = Popup<GameResultManager>("GameResult", null);
@@ -290,6 +291,9 @@ public static class Scenes
 		result._coolTime._timeText = Add<Text>("CoolTime", result._coolTime.transform);
 		result._coinState = Add<Animator>("CoinState", t, false);
 		result._coinState.gameObject.AddComponent<CoinDoubler>()._resultManager = result;
+		result._bestMarkAnim = new GameObject("BestMarkAnim");
+		result._bestMarkAnim.transform.SetParent(t, false);
+		result._bestMarkAnim.SetActive(false);
 	}
 
 	/// The game's UI: the tutorial's arrows (each shown at its step) start hidden.

@@ -43,7 +43,8 @@ namespace UnityEngine
 		/// Destroys every object and puts time, input and the frame count back to the start, keeping the registered scenes.
 		public static void Reset()
 		{
-			foreach (GameObject go in _objects.ToArray()) if (go.transform.parent == null) DestroyNow(go);
+			GameObject[] all = _objects.ToArray();
+			for (int i = all.Length - 1; i >= 0; i--) if (all[i].transform.parent == null) DestroyNow(all[i]);   // the scene before the persistent managers
 			_objects.Clear();
 			_destroyQueue.Clear();
 			_pendingScene = -1;

@@ -27,7 +27,7 @@ public class BossTests
 			s.Do("PlayerAnimationEvent.EventSkipActionEnd");
 		}
 		s.Until(() => GameManager.Instance._gameState == E.GAMESTATE.PLAY, 1000);
-		s.Do("PlayerAnimationEvent.EventChangeState Idle"); // the landing clip ends
+		s.Do("PlayerAnimationEvent.EventChangeState"); // the landing clip ends
 	}
 
 	/// Shoots (the attack clip's event, every 10 frames) until the boss is called, then plays its appearance clip.
@@ -143,7 +143,7 @@ public class BossTests
 			s.Frames(60);
 			float hurt = gauge.fillAmount - before;
 
-			s.Do("PlayerAnimationEvent.EventChangeState Idle"); // the hit clip ends
+			s.Do("PlayerAnimationEvent.EventChangeState"); // the hit clip ends
 			s.Frames(90);
 			s.Do("UnitPlayer.OnUnitGuard");
 			s.Frames(30); // past the just-guard window
@@ -182,7 +182,7 @@ public class BossTests
 			s.Do("PlayerAnimationEvent.EventUnitSpecialAttackActive");
 			Assert.True(boss._hp < hp);
 			s.Do("PlayerAnimationEvent.EventCanChangeState");
-			s.Do("PlayerAnimationEvent.EventChangeState Idle");
+			s.Do("PlayerAnimationEvent.EventChangeState");
 			s.Frames(30);
 
 			hp = boss._hp;

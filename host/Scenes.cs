@@ -221,11 +221,26 @@ public static class Scenes
 		enemies._enemyWalkOut = new List<CBaseEmemy>();
 		enemies._bossEnemy = Boss(game);
 
-		GameUI();
+		UIManager ui = Add<UIManager>("UIManager");
+		ui._tutorialArrow = new GameObject[8];    // the tutorial's arrows, each shown at its step
+		for (int i = 0; i < 8; i++) ui._tutorialArrow[i] = Hidden("TutorialArrow" + i, ui.transform);
 		Shop();
 		Achievements();
 		Add<SkipMinimapController>("MiniMap", null, false);
-		Result();
+		// the result screen, hidden until the game ends, holds its texts, the kill count, the ads monster's reward, the ad
+		// cool time and the new-best mark; the coin animator carries the clip event that doubles the coins
+		GameResultManager result = Popup<GameResultManager>("GameResult", null);
+		Transform r = result.transform;
+		result._scoreText = Add<ScoreResultManager>("ScoreResult", r);
+		result._scoreText._killCountText = Add<Text>("KillCount", result._scoreText.transform);
+		result._adsMonsterScript = Add<AdsMonster>("AdsMonster", r);
+		result._adsMonsterScript._adsReward = Hidden("AdsRewardBubble", result._adsMonsterScript.transform);
+		result._adsMonsterScript._adsRewardText = Add<Text>("AdsReward", result._adsMonsterScript._adsReward.transform);
+		result._coolTime = Add<AdsCoolTime>("AdsCoolTime", r, false);
+		result._coolTime._timeText = Add<Text>("CoolTime", result._coolTime.transform);
+		result._coinState = Add<Animator>("CoinState", r, false);
+		result._coinState.gameObject.AddComponent<CoinDoubler>()._resultManager = result;
+		result._bestMarkAnim = Hidden("BestMarkAnim", r);
 		Add<GamePauseManager>("GamePause", null, false);
 		Add<TextBoxManager>("TextBox", null, false);
 		Add<DisplayDamageManager>("DisplayDamage");
@@ -276,37 +291,13 @@ public static class Scenes
 		return boss;
 	}
 
-	/// The result screen (hidden until the game ends) holding its texts, the kill count, the ads monster with its reward,
-	/// the ad cool time and the new-best mark (hidden until a new best); the coin animator carries the clip event that
-	/// doubles the coins.
-	static void Result()
+	/// An empty object that starts hidden.
+	static GameObject Hidden(string name, Transform parent)
 	{
-		GameResultManager result = Popup<GameResultManager>("GameResult", null);
-		Transform t = result.transform;
-		result._scoreText = Add<ScoreResultManager>("ScoreResult", t);
-		result._scoreText._killCountText = Add<Text>("KillCount", result._scoreText.transform);
-		result._adsMonsterScript = Add<AdsMonster>("AdsMonster", t);
-		result._adsMonsterScript._adsRewardText = Add<Text>("AdsReward", result._adsMonsterScript.transform);
-		result._coolTime = Add<AdsCoolTime>("AdsCoolTime", t, false);
-		result._coolTime._timeText = Add<Text>("CoolTime", result._coolTime.transform);
-		result._coinState = Add<Animator>("CoinState", t, false);
-		result._coinState.gameObject.AddComponent<CoinDoubler>()._resultManager = result;
-		result._bestMarkAnim = new GameObject("BestMarkAnim");
-		result._bestMarkAnim.transform.SetParent(t, false);
-		result._bestMarkAnim.SetActive(false);
-	}
-
-	/// The game's UI: the tutorial's arrows (each shown at its step) start hidden.
-	static UIManager GameUI()
-	{
-		UIManager ui = Add<UIManager>("UIManager");
-		ui._tutorialArrow = new GameObject[8];
-		for (int i = 0; i < 8; i++)
-		{
-			ui._tutorialArrow[i] = new GameObject("TutorialArrow" + i);
-			ui._tutorialArrow[i].SetActive(false);
-		}
-		return ui;
+		GameObject go = new GameObject(name);
+		go.transform.SetParent(parent, false);
+		go.SetActive(false);
+		return go;
 	}
 
 	/// A shot prefab that flies at the player.

@@ -3,7 +3,7 @@
 //   <KeyName>             press that key for one frame (Escape is Android's back key)
 //   Class.Method [arg]    call that public method on the scene's component of that class (a button, an animation event)
 //   wait N                run N frames (60 a second)
-//   show                  print the active objects' Text values
+//   show                  print the Text values a person would see (active, not faded out)
 // End of input or Application.Quit ends the run.
 using System;
 using UnityEngine;
@@ -59,6 +59,6 @@ public static class Program
 	static void Show()
 	{
 		foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>())
-			if (!string.IsNullOrEmpty(text.text) && Engine.Visible(text.gameObject)) Console.WriteLine(text.name + ": " + text.text);
+			if (!string.IsNullOrEmpty(text.text) && text.color.a > 0 && Engine.Visible(text.gameObject)) Console.WriteLine(text.name + ": " + text.text);
 	}
 }

@@ -224,6 +224,8 @@ public static class Scenes
 		UIManager ui = Add<UIManager>("UIManager");
 		ui._tutorialArrow = new GameObject[8];    // the tutorial's arrows, each shown at its step
 		for (int i = 0; i < 8; i++) ui._tutorialArrow[i] = Hidden("TutorialArrow" + i, ui.transform);
+		ui._displayStageNameSub = Add<Text>("StageNameSub", ui.transform);
+		ui._displayStageNameSub.color = Color.clear;   // faded in only for the last wave's name
 		Shop();
 		Achievements();
 		Add<SkipMinimapController>("MiniMap", null, false);

@@ -26,22 +26,10 @@ public class CloudSaveManager : MonoBehaviour
 		}
 	}
 
-	//저장 목록 화면을 띄운다. onSelected 가 있으면 isSave 에 따라 저장하거나 불러와 넘겨준다.
+	//저장 목록 화면을 띄운다. (부르는 곳은 보기만 하므로 onSelected, isSave 는 쓰지 않는다)
 	public void ShowSaveSystemUI(ILocalUser user, Action<DataClass> onSelected, bool isSave)
 	{
 		CloudSaveService.ShowSavedGamesUI();
-		if (onSelected == null)
-		{
-			return;
-		}
-		if (isSave)
-		{
-			SaveGame(onSelected);
-		}
-		else
-		{
-			LoadSavedGame(onSelected);
-		}
 	}
 
 	//저장된 묶음을 넘겨준다. 저장된 것이 없으면 null.

@@ -1,9 +1,4 @@
-// PopupForm 이 구현하는 팝업 인터페이스 (PopupManager 가 키로 띄우고, 버튼이 확인/취소를 부른다)
+// PopupForm 이 구현하는 팝업 표시. 코드에서 이 타입으로 부르는 멤버는 없다. (PopupManager 는 PopupForm 으로 부른다)
 public interface IPopup
 {
-	void InitPopup(int titleNum, int descNum, CallbackDelegate cancel, CallbackDelegate callback = null, CallbackDelegate callback2 = null);
-	void InitPopup(string strTitle, string strDesc, CallbackDelegate cancel, CallbackDelegate callback = null, CallbackDelegate callback2 = null);
-	void OnConfirm();
-	void OnCancel();
-	void OnConfirm1();
 }

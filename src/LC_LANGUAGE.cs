@@ -1,6 +1,6 @@
 // 기기 언어
 public enum LC_LANGUAGE
 {
-    KOREAN,
-    ENGLISH
+	KOREAN,
+	ENGLISH
 }

@@ -3,5 +3,5 @@ using System.Collections.Generic;
 // 레벨별 업그레이드 가격
 public class UpgradePrice
 {
-    public List<int> _data;
+	public List<int> _data;
 }

@@ -38,8 +38,7 @@ public static class UtilFuncs
 
 	public static IEnumerator RectTransformMoveToLocal(RectTransform rect, Vector2 pos, float time, CallbackDelegate callback)
 	{
-		Vector3 start = rect.localPosition;
-		return Move(rect, true, start, new Vector3(pos.x, pos.y, start.z), time, callback);
+		return GameObjectMoveToLocal(rect.gameObject, pos, time, callback);
 	}
 
 	// pos 에서 시작해 원래 자리로 돌아온다

@@ -1,5 +1,6 @@
 // Stands in for the Chartboost SDK's Chartboost class (namespace ChartboostSDK): interstitials, rewarded video, more apps.
-// No ad is shown. showInterstitial reports the ad as closed (watched) at once, or as failed to load when a test sets ReportFailure.
+// No ad is shown. showInterstitial reports the ad as closed (watched) at once, or as failed to load when a test sets
+// AdSwitcherManager.ReportFailure (the one failure switch of the ad stand-ins).
 using System;
 using System.Collections.Generic;
 
@@ -7,7 +8,6 @@ namespace ChartboostSDK
 {
 	public static class Chartboost
 	{
-		public static bool ReportFailure;
 		public static List<string> Calls = new List<string>();
 
 		public static event Action<CBLocation> didCloseInterstitial;
@@ -26,7 +26,7 @@ namespace ChartboostSDK
 		public static void showInterstitial(CBLocation location)
 		{
 			Calls.Add($"showInterstitial({location})");
-			if (ReportFailure)
+			if (AdSwitcherManager.ReportFailure)
 			{
 				if (didFailToLoadInterstitial != null)
 					didFailToLoadInterstitial(location, CBImpressionError.NoAdFound);

@@ -1,11 +1,8 @@
-// Stands in for the Everyplay SDK's Everyplay class (gameplay video recording). RecordingSupported is what
-// IsRecordingSupported answers; a test may set it.
+// Stands in for the Everyplay SDK's Everyplay class (gameplay video recording): recording is supported.
 public static class Everyplay
 {
-	public static bool RecordingSupported = true;
-
 	public static bool IsRecordingSupported()
 	{
-		return RecordingSupported;
+		return true;
 	}
 }

@@ -26,8 +26,6 @@ namespace UnityEngine
 		public float time;
 		public string functionName = "";
 		public string stringParameter = "";
-		public int intParameter;
-		public float floatParameter;
 
 		internal AnimationEvent Copy() { return (AnimationEvent)MemberwiseClone(); }
 	}

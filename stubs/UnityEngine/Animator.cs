@@ -6,7 +6,6 @@ namespace UnityEngine
 {
 	public class Animator : Behaviour
 	{
-		readonly HashSet<string> _triggers = new HashSet<string>();
 		readonly Dictionary<string, bool> _bools = new Dictionary<string, bool>();
 		float _normalizedTime;
 
@@ -20,10 +19,8 @@ namespace UnityEngine
 
 		public static int StringToHash(string name) { return name.GetHashCode(); }
 
-		public void SetTrigger(string name) { _triggers.Add(name); TriggerHistory.Add(name); }
-		public void ResetTrigger(string name) { _triggers.Remove(name); }
-		/// Whether a trigger is set and not yet reset.
-		public bool IsTriggerSet(string name) { return _triggers.Contains(name); }
+		public void SetTrigger(string name) { TriggerHistory.Add(name); }
+		public void ResetTrigger(string name) { }
 
 		public void SetBool(string name, bool value) { _bools[name] = value; }
 		public bool GetBool(string name) { bool v; return _bools.TryGetValue(name, out v) && v; }
@@ -41,7 +38,6 @@ namespace UnityEngine
 		{
 			CurrentState = "";
 			_normalizedTime = 0f;
-			_triggers.Clear();
 			_bools.Clear();
 		}
 

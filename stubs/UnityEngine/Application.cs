@@ -19,8 +19,6 @@ namespace UnityEngine
 		public static readonly List<string> OpenedURLs = new List<string>();
 
 		public static bool isPlaying { get { return true; } }
-		public static int targetFrameRate { get; set; }
-		public static string version { get { return "1.0"; } }
 
 		public static string persistentDataPath
 		{
@@ -34,7 +32,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static int loadedLevel { get { return Engine.LoadedScene; } }
 
 		public static void LoadLevel(int index) { Engine.RequestLoad(index, null); }
 

@@ -189,10 +189,10 @@ namespace UnityEngine
 			else Disable(b);
 		}
 
-		internal static void Destroy(Object obj, bool immediate)
+		internal static void Destroy(Object obj)
 		{
 			if (obj == null) return;
-			if (immediate || !(obj is GameObject || obj is Component)) DestroyNow(obj);
+			if (!(obj is GameObject || obj is Component)) DestroyNow(obj);
 			else if (!_destroyQueue.Contains(obj)) _destroyQueue.Add(obj);
 		}
 
@@ -403,7 +403,6 @@ namespace UnityEngine
 			go._activeSelf = src._activeSelf;
 			go._blank = src._blank;
 			go.tag = src.tag;
-			go.layer = src.layer;
 			map[src] = go;
 			map[src.transform] = go.transform;
 			sources.Add(src.transform);

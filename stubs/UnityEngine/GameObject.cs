@@ -29,9 +29,7 @@ namespace UnityEngine
 
 		public Transform transform { get { return _transform; } }
 		public GameObject gameObject { get { return this; } }
-		public int layer { get; set; }
 		public string tag { get; set; } = "Untagged";
-		public bool CompareTag(string t) { return tag == t; }
 		public bool activeSelf { get { return _activeSelf; } }
 		public bool activeInHierarchy
 		{
@@ -70,12 +68,6 @@ namespace UnityEngine
 				return Engine.AddBlankComponent(this, type);
 			return null;
 		}
-		public T[] GetComponents<T>()
-		{
-			List<T> list = new List<T>();
-			foreach (Component c in _components) if (c is T && !c._destroyed) list.Add((T)(object)c);
-			return list.ToArray();
-		}
 		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 		public T GetComponentInChildren<T>(bool includeInactive)
 		{
@@ -95,12 +87,6 @@ namespace UnityEngine
 			if (!includeInactive && !go.activeInHierarchy) return;
 			foreach (Component c in go._components) if (c is T && !c._destroyed) list.Add((T)(object)c);
 			foreach (Transform child in go._transform._children.ToArray()) Collect(child.gameObject, includeInactive, list);
-		}
-		public T GetComponentInParent<T>()
-		{
-			for (Transform t = _transform; t != null; t = t.parent)
-				foreach (Component c in t.gameObject._components) if (c is T && !c._destroyed) return (T)(object)c;
-			return default(T);
 		}
 
 		public static GameObject Find(string name)

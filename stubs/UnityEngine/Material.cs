@@ -9,6 +9,5 @@ namespace UnityEngine
 
 		public Texture mainTexture { get; set; }
 		public void SetColor(string name, Color color) { _colors[name] = color; }
-		public Color GetColor(string name) { Color c; return _colors.TryGetValue(name, out c) ? c : Color.white; }
 	}
 }

@@ -76,7 +76,6 @@ namespace UnityEngine
 	{
 		public bool isDone { get; internal set; }
 		public float progress { get; internal set; }
-		public bool allowSceneActivation { get; set; } = true;
 	}
 
 	/// The running state of one coroutine: its enumerator stack and what it waits for.

@@ -24,7 +24,6 @@ namespace UnityEngine
 					if (p.Length < 3) continue;
 					string v = Unescape(p[2]);
 					if (p[0] == "i") _values[Unescape(p[1])] = int.Parse(v, CultureInfo.InvariantCulture);
-					else if (p[0] == "f") _values[Unescape(p[1])] = float.Parse(v, CultureInfo.InvariantCulture);
 					else _values[Unescape(p[1])] = v;
 				}
 			return _values;
@@ -38,8 +37,8 @@ namespace UnityEngine
 			StringBuilder sb = new StringBuilder();
 			foreach (KeyValuePair<string, object> kv in Values())
 			{
-				string type = kv.Value is int ? "i" : kv.Value is float ? "f" : "s";
-				string v = kv.Value is float ? ((float)kv.Value).ToString("R", CultureInfo.InvariantCulture) : kv.Value.ToString();
+				string type = kv.Value is int ? "i" : "s";
+				string v = kv.Value.ToString();
 				sb.Append(type).Append('\t').Append(Escape(kv.Key)).Append('\t').Append(Escape(v)).Append('\n');
 			}
 			File.WriteAllText(_file, sb.ToString());
@@ -48,16 +47,11 @@ namespace UnityEngine
 		static void Set(string key, object value) { Values()[key] = value; Save(); }
 
 		public static void SetInt(string key, int value) { Set(key, value); }
-		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value); }
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { object v; return Values().TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float defaultValue) { object v; return Values().TryGetValue(key, out v) && v is float ? (float)v : defaultValue; }
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { object v; return Values().TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
-		public static bool HasKey(string key) { return Values().ContainsKey(key); }
-		public static void DeleteKey(string key) { Values().Remove(key); Save(); }
 		public static void DeleteAll() { Values().Clear(); Save(); }
 	}
 }

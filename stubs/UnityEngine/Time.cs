@@ -9,7 +9,6 @@ namespace UnityEngine
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
-		public static float unscaledTime { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
 		public static float timeSinceLevelLoad { get; private set; }
 		public static float fixedDeltaTime { get; set; } = Step;
@@ -22,7 +21,6 @@ namespace UnityEngine
 			unscaledDeltaTime = Step;
 			deltaTime = Step * _timeScale;
 			time += deltaTime;
-			unscaledTime += Step;
 			realtimeSinceStartup += Step;
 			timeSinceLevelLoad += deltaTime;
 		}
@@ -31,7 +29,7 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			time = deltaTime = unscaledDeltaTime = unscaledTime = realtimeSinceStartup = timeSinceLevelLoad = 0;
+			time = deltaTime = unscaledDeltaTime = realtimeSinceStartup = timeSinceLevelLoad = 0;
 			frameCount = 0;
 			_timeScale = 1f;
 		}

@@ -13,8 +13,6 @@ namespace UnityEngine.Events
 		List<UnityAction> _calls = new List<UnityAction>();
 
 		public void AddListener(UnityAction call) { _calls.Add(call); }
-		public void RemoveListener(UnityAction call) { _calls.Remove(call); }
-		public void RemoveAllListeners() { _calls.Clear(); }
 		public void Invoke() { foreach (UnityAction call in _calls.ToArray()) call(); }
 
 		public object Clone()
@@ -30,8 +28,6 @@ namespace UnityEngine.Events
 		List<UnityAction<T0>> _calls = new List<UnityAction<T0>>();
 
 		public void AddListener(UnityAction<T0> call) { _calls.Add(call); }
-		public void RemoveListener(UnityAction<T0> call) { _calls.Remove(call); }
-		public void RemoveAllListeners() { _calls.Clear(); }
 		public void Invoke(T0 arg0) { foreach (UnityAction<T0> call in _calls.ToArray()) call(arg0); }
 
 		public object Clone()

@@ -15,8 +15,14 @@ public class AchievemantController : MonoBehaviour
 
 	void OnEnable()
 	{
+		PopupManager.Instance._currentActivePopUp.Add(gameObject);
 		CheckAchievement();
 		SetDailyArchievemant();
+	}
+
+	void OnDisable()
+	{
+		PopupManager.Instance._currentActivePopUp.Remove(gameObject);
 	}
 
 	//업적 줄을 새로 채우고 알림을 갱신한다. 보상을 받은 업적은 숨긴다.

@@ -103,6 +103,22 @@ public class PopupTests
 		}
 	}
 
+	[Fact]
+	public void BackKeyClosesTheAchievementsThenAsksToQuit()
+	{
+		using (Session s = new Session())
+		{
+			s.Do("TitleManager.OnAchieveOpen");
+			AchievemantController achieve = s.Find<AchievemantController>();
+			s.Do("Escape");
+			Assert.False(achieve.gameObject.activeSelf);
+			Assert.DoesNotContain("Quit Game", Shown());
+			s.Do("Escape");
+			Assert.Contains("Quit Game", Shown());
+			Assert.Empty(Engine.Exceptions);
+		}
+	}
+
 	/// The credits set the back-key state (true); the back key closes them, and the title's handler, given true,
 	/// spends one press resetting it through SetActiveFalse(false) before asking to quit again.
 	[Fact]

@@ -738,6 +738,7 @@ public class DataManager : MonoBehaviour
                     break;
                 case "IAP":
                     costumeData._type = E.COSTUMETYPE.IAP;
+                    costumeData._unlockIAPCode = (string)parsedCostumeData[i]["iapCode"];
                     break;
                 case "PACKAGE":
                     costumeData._type = E.COSTUMETYPE.PACKAGE;

@@ -128,6 +128,7 @@ namespace WELROFEN
 		/// </summary>
 		private static List<List<string>> SplitCSV ( string csvString )
 		{
+			csvString = csvString.TrimEnd( '\0' );   // 복호화한 표 끝의 0 패딩은 표가 아니다
 			List<List<string>> rowList = new List<List<string>>();
 			List<string> row = new List<string>();
 			StringBuilder cell = new StringBuilder();

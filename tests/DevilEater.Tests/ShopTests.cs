@@ -206,6 +206,8 @@ public class ShopTests
 				BuyWithConfirm(s, six.OnWeaponBuy);
 				Assert.Contains("Purchase(wep_uq_6)", IAPManager.Calls);
 				Assert.True(Data.GetItemData(3));
+				shop._costumeList.Find(c => c._data._type == E.COSTUMETYPE.IAP).CostumeBuy();
+				Assert.Contains("Purchase(cos_iap)", IAPManager.Calls);
 				Assert.Equal(0, Data.PlayerEquipID);
 
 				IAPManager.Response = IAPResponse.ALREADY_PURCHASED;

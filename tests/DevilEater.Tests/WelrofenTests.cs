@@ -59,6 +59,7 @@ public class WelrofenTests
 			{
 				new Hashtable { { "saveKey", "Coin" }, { "saveValue", "1200" } },
 				new Hashtable { { "saveKey", "Desc" }, { "saveValue", "a, \"quoted\"\nline" } },
+				new Hashtable { { "saveKey", "BGM" }, { "saveValue", "Off" } },
 			};
 			string csv;
 			Assert.True(LCStringParser.ParseTableListToCSV(table, out csv, new List<string> { "saveKey", "saveValue" }));
@@ -68,9 +69,10 @@ public class WelrofenTests
 
 			List<Hashtable> back;
 			Assert.True(LCStringParser.ParseCSVToTableList(DataIOManager.LoadCSVFromStorage("Table"), out back, "saveKey"));
-			Assert.Equal(2, back.Count);
+			Assert.Equal(3, back.Count);
 			Assert.Equal("1200", back[0]["saveValue"]);
 			Assert.Equal("a, \"quoted\"\nline", back[1]["saveValue"]);
+			Assert.Equal("Off", (string)back[2]["saveValue"]);   // the last cell exactly: the cipher's padding is not part of the table
 		}
 	}
 }

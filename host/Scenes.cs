@@ -143,7 +143,10 @@ public static class Scenes
 		Add<AchievemantManager>("AchievemantManager");
 		Add<SoundManager>("SoundManager");
 		Add<AdsTimer>("AdsTimer");
-		Add<WWWManager>("WWWManager");
+		WWWManager www = Add<WWWManager>("WWWManager");
+		// DATA_SERVER (http://127.0.0.1:PORT) serves the data files: the boot then fetches them from there
+		string server = System.Environment.GetEnvironmentVariable("DATA_SERVER");
+		if (!string.IsNullOrEmpty(server)) { data._buildLocal = false; www._server = server; }
 		Add<LCNotification>("LCNotification");
 		Add<CloudSaveManager>("CloudSaveManager");
 

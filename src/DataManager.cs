@@ -61,6 +61,8 @@ public class DataManager : MonoBehaviour
     private string _TalkDataURL = "http://203.0.113.10/Web/Devil/TalkData.json?t=";
     private string _AchieveDataURL = "http://203.0.113.10/Web/Devil/AchieveData.csv?t=";
     private string _GameSettingsURL = "http://203.0.113.10/Web/Devil/GameSettings.json?t=";
+    private string _CostumeDataURL = "http://203.0.113.10/Web/Devil/CostumeData.json?t=";
+    private string _DailyAchieveDataURL = "http://203.0.113.10/Web/Devil/DailyAchieveData.csv?t=";
     #endregion
     #region InnerData
     private static DataManager _instance = null;
@@ -357,6 +359,16 @@ public class DataManager : MonoBehaviour
             _GameSettingsURL += Random.value;
             yield return StartCoroutine(wwwManager.RequestURL(_GameSettingsURL));
             wwwManager._OnHttpRequest -= RequestGameSettings;
+
+            wwwManager._OnHttpRequest += RequestCostumeData;
+            _CostumeDataURL += Random.value;
+            yield return StartCoroutine(wwwManager.RequestURL(_CostumeDataURL));
+            wwwManager._OnHttpRequest -= RequestCostumeData;
+
+            wwwManager._OnHttpRequest += RequestDailyAchievemantData;
+            _DailyAchieveDataURL += Random.value;
+            yield return StartCoroutine(wwwManager.RequestURL(_DailyAchieveDataURL));
+            wwwManager._OnHttpRequest -= RequestDailyAchievemantData;
         }
         else
         {

@@ -107,7 +107,7 @@ public class BootTests
 	}
 
 	[Fact]
-	public void TheServerPathLoadsTheSameDataFromALocalServer()
+	public void TheServerPathLoadsTheSameDataFromALocalServerAndOpensTheTitle()
 	{
 		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
 		probe.Start();
@@ -133,20 +133,19 @@ public class BootTests
 		});
 		try
 		{
-			using (Session s = new Session(false))
+			// the start's DATA_SERVER points the boot at the test's server; it goes on to the title
+			Environment.SetEnvironmentVariable("DATA_SERVER", "http://127.0.0.1:" + port);
+			using (Session s = new Session())
 			{
-				Boot(d => { d._buildLocal = false; WWWManager.Instance._server = "http://127.0.0.1:" + port; });
-				s.Frames(600);
 				DataManager data = DataManager.Instance;
-				lock (asked) Assert.Equal(10, asked.Count(p => p.StartsWith("/Web/Devil/")));
+				lock (asked) Assert.Equal(12, asked.Count(p => p.StartsWith("/Web/Devil/")));
 				AssertSameTables(data);
-				// the server path never loads costumes or daily achievements: PassiveManager then fails on costume 0
-				Assert.Empty(data._costumeData);
-				Assert.Empty(data._dailyAchieveData);
-				Assert.Contains("PassiveManager.SetCostumeData", Assert.IsType<ArgumentOutOfRangeException>(Engine.Exceptions.Single()).StackTrace);
-				Assert.Equal(0, Engine.LoadedScene);
+				Assert.False(data._buildLocal);
+				Assert.Equal(JsonRows("CostumeData", "CostumeData"), data._costumeData.Count);
+				Assert.Equal(CsvRows("DailyAchieveData"), data._dailyAchieveData.Count);
+				Assert.Empty(Engine.Exceptions);
 			}
 		}
-		finally { http.Stop(); http.Close(); }
+		finally { Environment.SetEnvironmentVariable("DATA_SERVER", null); http.Stop(); http.Close(); }
 	}
 }

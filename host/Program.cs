@@ -2,6 +2,9 @@
 // reading a person's input from standard input, one command a line:
 //   <KeyName>             press that key for one frame (Escape is Android's back key)
 //   Class.Method [arg]    call that public method on the scene's component of that class (a button, an animation event)
+//   NAME/Class.Method [arg]  the same on the component of that class on the object named NAME or under it (a row, an enemy)
+//   click NAME            tap the Button on the object named NAME (its onClick listeners)
+//   pause / resume        send the app to the background and bring it back (OnApplicationPause)
 //   wait N                run N frames (60 a second)
 //   show                  print the Text values a person would see (active, not faded out)
 // End of input or Application.Quit ends the run.
@@ -39,11 +42,26 @@ public static class Program
 			Engine.RunFrames(frames);
 		else if (words[0] == "show")
 			Show();
+		else if (words[0] == "click" && words.Length == 2)
+		{
+			Button button = (Button)Engine.FindComponent("Button", words[1]);
+			if (button == null) { Console.WriteLine("no button " + words[1] + " in the scene"); return; }
+			if (button.isActiveAndEnabled && button.interactable) button.onClick.Invoke();
+			Engine.Frame();
+		}
+		else if (words[0] == "pause")
+			Engine.ApplicationPause(true);
+		else if (words[0] == "resume")
+		{
+			Engine.ApplicationPause(false);
+			Engine.Frame();
+		}
 		else if (words[0].Contains("."))
 		{
-			string[] name = words[0].Split('.');
-			Component target = Engine.FindComponent(name[0]);
-			if (target == null) { Console.WriteLine("no " + name[0] + " in the scene"); return; }
+			string[] path = words[0].Split('/');
+			string[] name = path[path.Length - 1].Split('.');
+			Component target = Engine.FindComponent(name[0], path.Length > 1 ? path[0] : null);
+			if (target == null) { Console.WriteLine("no " + words[0].Split('.')[0] + " in the scene"); return; }
 			try { Engine.Call(target, name[1], words.Length > 1 ? words[1] : null); }
 			catch (MissingMethodException) { Console.WriteLine("no " + words[0]); return; }
 			Engine.Frame();

@@ -3,6 +3,7 @@
 using System.Collections.Generic;
 using SimpleJSON;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static class Scenes
@@ -179,8 +180,27 @@ public static class Scenes
 			if (f.FieldType == typeof(Text)) f.SetValue(title._optionController_aos, Add<Text>(f.Name, title._optionController_aos.transform));
 		title._achievemantController = Achievements();
 		title._achievemantControllerObject = title._achievemantController.gameObject;
-		title._miniMap = Add<SkipMinimapController>("MiniMap", null, false);
+		title._miniMap = MiniMap();
 		title._creditCanvas = Add<CreditManager>("Credit", null, false);
+	}
+
+	/// The stage-skip map (scenes 1 and 2): a grade button with its label for every 25 kills up to the data's jump max
+	/// (100); the code names them by their kills ("0", "25", ...). The not-enough-gold text sits under its alarm, which no
+	/// code plays.
+	static SkipMinimapController MiniMap()
+	{
+		SkipMinimapController map = Add<SkipMinimapController>("MiniMap", null, false);
+		map._skipGradeButtons = new Button[5];
+		for (int i = 0; i < 5; i++)
+		{
+			map._skipGradeButtons[i] = Add<Button>("Grade" + i, map.transform);
+			map._skipGradeButtons[i].gameObject.AddComponent<Image>();
+			map._skipGradeButtons[i].gameObject.AddComponent<EventTrigger>();
+			Add<Text>("GradeText", map._skipGradeButtons[i].transform);
+		}
+		map._needsCoinAlarmAnim = Add<Animator>("NeedsCoinAlarm", map.transform, false);
+		map._needsCoinAlarmText = Add<Text>("NeedsCoinAlarmText", map._needsCoinAlarmAnim.transform);
+		return map;
 	}
 
 	/// Scene 2, game. Prefabs (shots, drains) are objects of the scene too; the clip events are called by the driver.
@@ -227,11 +247,18 @@ public static class Scenes
 		UIManager ui = Add<UIManager>("UIManager");
 		ui._tutorialArrow = new GameObject[8];    // the tutorial's arrows, each shown at its step
 		for (int i = 0; i < 8; i++) ui._tutorialArrow[i] = Hidden("TutorialArrow" + i, ui.transform);
+		// the tutorial's texts sit under what shows and hides them: the dialogue under its box, the guard and just-guard
+		// counts under arrow 4, the super-guard explanation under arrow 7, the end text under arrow 6
+		ui._tutorialDialogueObject = Hidden("TutorialDialogue", ui.transform);
+		ui._tutorialDialogue = Add<Text>("TutorialDialogueText", ui._tutorialDialogueObject.transform);
+		ui._tutorialText = new Text[4];
+		for (int i = 0; i < 4; i++) ui._tutorialText[i] = Add<Text>("TutorialText" + i, ui._tutorialArrow[i < 2 ? 4 : 7].transform);
+		ui._tutorialEndText = Add<Text>("TutorialEndText", ui._tutorialArrow[6].transform);
 		ui._displayStageNameSub = Add<Text>("StageNameSub", ui.transform);
 		ui._displayStageNameSub.color = Color.clear;   // faded in only for the last wave's name
 		Shop();
 		Achievements();
-		Add<SkipMinimapController>("MiniMap", null, false);
+		MiniMap();
 		// the result screen, hidden until the game ends, holds its texts, the kill count, the ads monster's reward, the ad
 		// cool time and the new-best mark; the coin animator carries the clip event that doubles the coins
 		GameResultManager result = Popup<GameResultManager>("GameResult", null);

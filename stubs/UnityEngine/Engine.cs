@@ -527,18 +527,24 @@ namespace UnityEngine
 			return owner == null || Visible(owner);
 		}
 
-		/// The scene's component of the named class (an active one first).
-		public static Component FindComponent(string typeName)
+		/// The scene's component of the named class (an active one first); given an object's name, one on that object or under it.
+		public static Component FindComponent(string typeName, string objectName = null)
 		{
 			Component inactive = null;
 			foreach (GameObject go in _objects.ToArray())
 				foreach (Component c in go._components)
-					if (c.GetType().Name == typeName && !c._destroyed)
+					if (c.GetType().Name == typeName && !c._destroyed && (objectName == null || Under(go.transform, objectName)))
 					{
 						if (go.activeInHierarchy) return c;
 						if (inactive == null) inactive = c;
 					}
 			return inactive;
+		}
+
+		static bool Under(Transform t, string objectName)
+		{
+			for (; t != null; t = t.parent) if (t.gameObject.name == objectName) return true;
+			return false;
 		}
 
 		/// Calls a public method by name on a component, with an argument given as text (a button's onClick or a clip's event).

@@ -441,7 +441,11 @@ public class GameTests
 			s.Do("Escape");
 			s.Do("Escape");
 			Assert.Equal(E.GAMESTATE.PLAY, game._gameState);
-			s.Do("Escape");
+			// leaving the app pauses the game, and coming back leaves it paused
+			s.Do("pause");
+			s.Do("resume");
+			Assert.Equal(E.GAMESTATE.PAUSED, game._gameState);
+			Assert.True(pause.gameObject.activeSelf);
 			s.Do("GamePauseManager.OnGameGoTitle");
 			s.Until(() => Engine.LoadedScene == 1, 5);
 			Assert.Equal(1f, Time.timeScale);

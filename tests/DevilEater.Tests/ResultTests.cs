@@ -116,6 +116,8 @@ public class ResultTests
 			Assert.Equal(1f, Time.timeScale);
 			Assert.Equal(E.GAMESTATE.PLAY, GameManager.Instance._gameState);
 			Assert.Equal("Tutorial complete!", ui._tutorialEndText.text);
+			s.Frames(120);   // the end text shows for 1.5 s; then no tutorial text is on screen
+			Assert.DoesNotContain(ui._tutorialText.Concat(new[] { ui._tutorialDialogue, ui._tutorialEndText }), t => Engine.Visible(t.gameObject));
 			Assert.Empty(Engine.Exceptions);
 		}
 	}
@@ -132,11 +134,15 @@ public class ResultTests
 			// the best reached (50, two steps) is offered at 2 steps x 25 x the price mult (2.0)
 			Assert.Equal("JUMP 50 KILLS", map._ok.text);
 			Assert.Equal("100", map._needsCoin.text);
+			Assert.False(Engine.Visible(map._needsCoinAlarmText.gameObject));
+			// a tap on a lower grade (the code names the buttons by their kills) picks that one
+			s.Do("click 25");
+			Assert.Equal("JUMP 25 KILLS", map._ok.text);
 			s.Do("SkipMinimapController.EventSkip");
-			Assert.Equal(900, DataManager.Instance._coin);
+			Assert.Equal(950, DataManager.Instance._coin);
 			Assert.Equal(E.GAMESTATE.SKIP, GameManager.Instance._gameState);
 			s.Frames(200);
-			Assert.Equal(50, GameManager.Instance.GameScore);
+			Assert.Equal(25, GameManager.Instance.GameScore);
 			Assert.True(GameManager.Instance._gameStage > 0);
 			s.Do("PlayerAnimationEvent.EventSkipActionEnd");
 			s.Frames(100);
@@ -283,18 +289,18 @@ public class ResultTests
 			// the app goes to the background: retention pushes are set; two minutes away count on the timer
 			var pushes = SA_Singleton<AndroidNotificationManager>.Instance.Scheduled;
 			int left = AdsTimer.Instance.Minute * 60 + AdsTimer.Instance.Second;
-			Engine.ApplicationPause(true);
+			s.Do("pause");
 			Assert.Equal(4, pushes.Count);
 			PlayerPrefs.SetString("LastPlayTime", DateTime.Now.AddSeconds(-120).ToBinary().ToString());
-			Engine.ApplicationPause(false);
+			s.Do("resume");
 			Assert.Empty(pushes);
 			int now = AdsTimer.Instance.Minute * 60 + AdsTimer.Instance.Second;
 			Assert.InRange(now, left - 122, left - 120);
 
 			// away longer than what is left: the ad is offered again at once
-			Engine.ApplicationPause(true);
+			s.Do("pause");
 			PlayerPrefs.SetString("LastPlayTime", DateTime.Now.AddMinutes(-5).ToBinary().ToString());
-			Engine.ApplicationPause(false);
+			s.Do("resume");
 			Assert.True(AdsTimer.Instance.AdsEnable);
 			Assert.True(result._adsButton.activeSelf);
 			Assert.False(result._coolTime.gameObject.activeSelf);

@@ -53,6 +53,23 @@ public class ShopTests
 		}
 	}
 
+	/// A person names the row: the SPD and DEF rows each raise their own stat.
+	[Fact]
+	public void EachStatRowRaisesItsOwnStat()
+	{
+		using (Session s = new Session())
+		{
+			Data._coin = 5000;
+			s.Do("TitleManager.OnShopOpen");
+			s.Do("UpgradeStatsInfo1/UpgradeStatsInfo.OnBuy");
+			Assert.Equal(new[] { 0, 1, 0 }, new[] { Data.PlayerAtkLv, Data.PlayerSpeedLv, Data.PlayerDefLv });
+			s.Do("UpgradeStatsInfo2/UpgradeStatsInfo.OnBuy");
+			Assert.Equal(new[] { 0, 1, 1 }, new[] { Data.PlayerAtkLv, Data.PlayerSpeedLv, Data.PlayerDefLv });
+			Assert.Equal(5000 - Price(1, 0) - Price(2, 0), Data._coin);
+			NoErrors();
+		}
+	}
+
 	[Fact]
 	public void TheCheapestGoldWeaponIsBoughtAfterTheConfirmPopupAndEquipped()
 	{

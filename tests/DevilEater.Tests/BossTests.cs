@@ -10,10 +10,7 @@ public class BossTests
 	/// A new game (tutorial done) up to the start of play; the skip map's jump goes the given kills ahead (0: no jump).
 	static void StartGame(Session s, int skip)
 	{
-		PlayerPrefs.SetInt("Tutorial", 1);
-		s.Do("TitleManager.OnGameStart");
-		s.Frames(3);
-		if (Engine.LoadedScene == 1) s.Do("PopupBuff.OnCancel");
+		GameRun.Start(s);
 		s.Until(() => Engine.LoadedScene == 2, 100);
 		UnitPlayer player = s.Find<UnitPlayer>();
 		s.Until(() => player.gameObject.activeInHierarchy, 100);

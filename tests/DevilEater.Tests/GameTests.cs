@@ -7,20 +7,33 @@ using Xunit;
 /// The steps a person takes in a game (scene 2), for tests to share: copy the pattern.
 static class GameRun
 {
-	/// From the title: starts a game as a returning player (the tutorial done), declines the blessing ad if it is offered,
-	/// waits for the jump down, plays the landing clip's events and closes the stage-skip map. The game is then in PLAY.
-	public static void StartAndLand(Session s)
+	/// From the title: starts a game as a returning player (the tutorial done) and declines the blessing ad if it is offered.
+	public static void Start(Session s)
 	{
 		PlayerPrefs.SetInt("Tutorial", 1);
 		s.Do("TitleManager.OnGameStart");
 		s.Frames(2);
 		if (Engine.LoadedScene == 1) s.Do("PopupBuff.OnCancel");
-		s.Until(() => Engine.LoadedScene == 2, 60);
+	}
+
+	/// Waits for the game scene and the player's jump down, and plays the landing clip's events: the stage-skip map (or
+	/// the tutorial) comes next.
+	public static UnitPlayer Land(Session s)
+	{
+		s.Until(() => Engine.LoadedScene == 2 && GameManager.Instance != null, 60);
 		UnitPlayer player = s.Find<UnitPlayer>();
 		s.Until(() => player._state == E.UNITSTATE.JUMPDOWN, 60);
 		s.Do("PlayerAnimationEvent.EventPlayerLandingEffect");
 		s.Do("PlayerAnimationEvent.EventPlayerLanding");
 		s.Do("PlayerAnimationEvent.EventChangeState JumpDown");
+		return player;
+	}
+
+	/// Start, Land, and the stage-skip map closed: the game is then in PLAY.
+	public static void StartAndLand(Session s)
+	{
+		Start(s);
+		Land(s);
 		s.Do("SkipMinimapController.OnClose");
 	}
 

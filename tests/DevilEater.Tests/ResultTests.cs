@@ -24,17 +24,6 @@ public class ResultTests
 		return s;
 	}
 
-	/// The game scene is up and the player has landed: the skip map (or the tutorial) comes next.
-	static UnitPlayer Land(Session s)
-	{
-		s.Until(() => Engine.LoadedScene == 2 && GameManager.Instance != null, 200);
-		UnitPlayer player = s.Find<UnitPlayer>();
-		s.Until(() => player._state == E.UNITSTATE.JUMPDOWN, 100);
-		s.Do("PlayerAnimationEvent.EventPlayerLanding");
-		s.Do("PlayerAnimationEvent.EventChangeState");
-		return player;
-	}
-
 	/// Kills enemies one by one with the attack button and its clip events.
 	static void Kill(Session s, int kills)
 	{
@@ -52,14 +41,32 @@ public class ResultTests
 		s.Frames(120);
 	}
 
-	/// A game without a skip: kills, then the player's death clip ends it and the result counts up.
-	static GameResultManager Play(Session s, int kills)
+	/// A game without a skip, up to its end: kills, then the player's death clip ends it.
+	static void PlayToDeath(Session s, int kills)
 	{
-		Land(s);
+		GameRun.Land(s);
 		s.Do("SkipMinimapController.OnClose");
 		Kill(s, kills);
 		s.Do("PlayerAnimationEvent.EventTimeOutDeadAnimFinish");
+	}
+
+	/// A game without a skip, and its result counted up.
+	static GameResultManager Play(Session s, int kills)
+	{
+		PlayToDeath(s, kills);
 		return Result(s);
+	}
+
+	/// A game that jumps ahead on the skip map and ends at once, and its result.
+	static void SkipAndDie(Session s)
+	{
+		GameRun.Land(s);
+		s.Do("SkipMinimapController.EventSkip");
+		s.Frames(200);
+		s.Do("PlayerAnimationEvent.EventSkipActionEnd");
+		s.Frames(100);
+		s.Do("PlayerAnimationEvent.EventTimeOutDeadAnimFinish");
+		Result(s);
 	}
 
 	static GameResultManager Result(Session s)
@@ -76,7 +83,7 @@ public class ResultTests
 		using (Session s = new Session())
 		{
 			s.Do("TitleManager.OnGameStart");
-			UnitPlayer player = Land(s);
+			UnitPlayer player = GameRun.Land(s);
 			UIManager ui = s.Find<UIManager>();
 			Assert.Equal(E.GAMESTATE.TUTORIAL, GameManager.Instance._gameState);
 			// attack until the skill shot is loaded, then fire it
@@ -128,7 +135,7 @@ public class ResultTests
 		using (Session s = Player(60, 1000))
 		{
 			s.Do("TitleManager.OnGameStart");
-			Land(s);
+			GameRun.Land(s);
 			SkipMinimapController map = s.Find<SkipMinimapController>();
 			Assert.True(map.gameObject.activeSelf);
 			// the best reached (50, two steps) is offered at 2 steps x 25 x the price mult (2.0)
@@ -165,7 +172,7 @@ public class ResultTests
 			Assert.False(map.gameObject.activeSelf);
 
 			s.Do("TitleManager.OnGameStart");
-			Land(s);
+			GameRun.Land(s);
 			s.Do("SkipMinimapController.EventSkip");
 			Assert.Equal(99, DataManager.Instance._coin);
 			Assert.Equal("Not enough gold.", PopupManager.Instance._toastText.text);
@@ -182,10 +189,7 @@ public class ResultTests
 		using (Session s = Player(2, 0))
 		{
 			s.Do("TitleManager.OnGameStart");
-			Land(s);
-			s.Do("SkipMinimapController.OnClose");
-			Kill(s, 5);
-			s.Do("PlayerAnimationEvent.EventTimeOutDeadAnimFinish");
+			PlayToDeath(s, 5);
 			GameResultManager result = s.Find<GameResultManager>();
 			s.Until(() => result.gameObject.activeSelf, 60);
 			s.Frames(3);
@@ -223,10 +227,7 @@ public class ResultTests
 			DataManager.Instance._gameSettings._adRatebuff = 100;
 			s.Do("TitleManager.OnGameStart");
 			s.Do("PopupBuff.OnCancel");
-			Land(s);
-			s.Do("SkipMinimapController.OnClose");
-			Kill(s, 2);
-			s.Do("PlayerAnimationEvent.EventTimeOutDeadAnimFinish");
+			PlayToDeath(s, 2);
 			Assert.Equal("PopupGold", TopPopup());
 			s.Do("PopupGold.OnConfirm");
 			GameResultManager result = Result(s);
@@ -248,10 +249,7 @@ public class ResultTests
 			DataManager.Instance._gameSettings._adRatebuff = 100;
 			s.Do("TitleManager.OnGameStart");
 			s.Do("PopupBuff.OnCancel");
-			Land(s);
-			s.Do("SkipMinimapController.OnClose");
-			Kill(s, 2);
-			s.Do("PlayerAnimationEvent.EventTimeOutDeadAnimFinish");
+			PlayToDeath(s, 2);
 			s.Do("PopupGold.OnCancel");
 			GameResultManager result = Result(s);
 			Assert.Equal(new[] { "CoinDouble" }, result._coinState.TriggerHistory);
@@ -351,13 +349,7 @@ public class ResultTests
 		using (Session s = Player(25, 1000))
 		{
 			s.Do("TitleManager.OnGameStart");
-			Land(s);
-			s.Do("SkipMinimapController.EventSkip");
-			s.Frames(200);
-			s.Do("PlayerAnimationEvent.EventSkipActionEnd");
-			s.Frames(100);
-			s.Do("PlayerAnimationEvent.EventTimeOutDeadAnimFinish");
-			Result(s);
+			SkipAndDie(s);
 			Assert.Equal("PopupCanSkip", TopPopup());
 			Assert.Equal("You can now start from 25 kills!", PopupManager.Instance._canSkipPopUp._desc.text);
 			Assert.Equal(1, PlayerPrefs.GetInt("CanSkipOrder"));
@@ -365,13 +357,7 @@ public class ResultTests
 
 			// the same mark again: no prompt
 			s.Do("GameResultManager.OnReStart");
-			Land(s);
-			s.Do("SkipMinimapController.EventSkip");
-			s.Frames(200);
-			s.Do("PlayerAnimationEvent.EventSkipActionEnd");
-			s.Frames(100);
-			s.Do("PlayerAnimationEvent.EventTimeOutDeadAnimFinish");
-			Result(s);
+			SkipAndDie(s);
 			Assert.Equal("", TopPopup());
 		}
 	}

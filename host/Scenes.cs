@@ -28,10 +28,15 @@ public static class Scenes
 	/// A popup (inactive) whose texts are its children, so they show and hide with it.
 	static T Popup<T>(string name, Transform parent) where T : Component
 	{
-		T popup = Add<T>(name, parent, false);
+		return ChildTexts(Add<T>(name, parent, false));
+	}
+
+	/// Gives each Text field of the component a Text of its own under it.
+	static T ChildTexts<T>(T component) where T : Component
+	{
 		foreach (System.Reflection.FieldInfo f in typeof(T).GetFields())
-			if (f.FieldType == typeof(Text)) f.SetValue(popup, Add<Text>(f.Name, popup.transform));
-		return popup;
+			if (f.FieldType == typeof(Text)) f.SetValue(component, Add<Text>(f.Name, component.transform));
+		return component;
 	}
 
 	static TextAsset Data(string name) { return Resources.Load<TextAsset>(name); }
@@ -173,11 +178,9 @@ public static class Scenes
 	{
 		TitleManager title = Add<TitleManager>("TitleManager");
 		title._shopController = Shop();
-		title._optionController_aos = Add<OptionController>("Option");
-		title._optionController_ios = title._optionController_aos;
 		// the panel holds its texts, so they show only while it is open (its Awake closes it)
-		foreach (System.Reflection.FieldInfo f in typeof(OptionController).GetFields())
-			if (f.FieldType == typeof(Text)) f.SetValue(title._optionController_aos, Add<Text>(f.Name, title._optionController_aos.transform));
+		title._optionController_aos = ChildTexts(Add<OptionController>("Option"));
+		title._optionController_ios = title._optionController_aos;
 		title._achievemantController = Achievements();
 		title._achievemantControllerObject = title._achievemantController.gameObject;
 		title._miniMap = MiniMap();

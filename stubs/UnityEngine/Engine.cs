@@ -210,9 +210,7 @@ namespace UnityEngine
 			else if (comp != null && !(comp is Transform))
 			{
 				if (comp is Behaviour) Disable((Behaviour)comp);
-				if (comp is MonoBehaviour) ((MonoBehaviour)comp).StopAllCoroutines();
-				if (comp._awoken && comp is MonoBehaviour) Send(comp, "OnDestroy");
-				comp._destroyed = true;
+				DestroyComponent(comp);
 				comp.gameObject._components.Remove(comp);
 			}
 			else obj._destroyed = true;
@@ -221,14 +219,16 @@ namespace UnityEngine
 		static void DestroyTree(GameObject go)
 		{
 			foreach (Transform child in go.transform._children.ToArray()) DestroyTree(child.gameObject);
-			foreach (Component c in go._components.ToArray())
-			{
-				if (c is MonoBehaviour) ((MonoBehaviour)c).StopAllCoroutines();
-				if (c._awoken && c is MonoBehaviour) Send(c, "OnDestroy");
-				c._destroyed = true;
-			}
+			foreach (Component c in go._components.ToArray()) DestroyComponent(c);
 			go._destroyed = true;
 			_objects.Remove(go);
+		}
+
+		static void DestroyComponent(Component c)
+		{
+			if (c is MonoBehaviour) ((MonoBehaviour)c).StopAllCoroutines();
+			if (c._awoken && c is MonoBehaviour) Send(c, "OnDestroy");
+			c._destroyed = true;
 		}
 
 		// ---- scenes ----

@@ -49,7 +49,7 @@ public class AchievemantController : MonoBehaviour
 		CheckDaily();
 	}
 
-	//일일 업적 줄을 새로 채우고 알림을 갱신한다. 보상을 받은 줄은 숨긴다.
+	//일일 업적 줄을 새로 채운다. 보상을 받은 줄은 숨긴다. (알림은 늘 먼저 부르는 CheckAchievement 가 갱신한다)
 	public void SetDailyArchievemant()
 	{
 		List<AchievemantData> dailyData = DataManager.Instance._dailyAchieveData;
@@ -63,7 +63,6 @@ public class AchievemantController : MonoBehaviour
 				SetItem(_dailyList[i], data, state == 1, data._index);
 			}
 		}
-		CheckDaily();
 	}
 
 	//보상은 한 번만: 보상 대기 중일 때만 코인을 주고 받음으로 표시한다.

@@ -344,10 +344,11 @@ public static class Scenes
 	}
 
 	/// A pooled enemy: one model for each kind (GUARDIAN, SWIFTER, WITCH, TANKER, GOLD, other) with its animator, its clip
-	/// events and a body and weapon the hits aim at, and one hp bar for each; it waits off the field.
+	/// events and a body and weapon the hits aim at, and one hp bar for each; it waits off the field. It stands under a
+	/// still object "Enemy<n>" at the origin, the start's handle on it, as the game renames the enemy after its kind.
 	static CBaseEmemy Enemy(int n)
 	{
-		CBaseEmemy enemy = Add<CBaseEmemy>("Enemy" + n);
+		CBaseEmemy enemy = Add<CBaseEmemy>("Pooled", new GameObject("Enemy" + n).transform);
 		enemy.transform.localPosition = new Vector3(10f, -2f, 0f);
 		enemy._monsters = new GameObject[6];
 		enemy._hpbars = new GameObject[6];

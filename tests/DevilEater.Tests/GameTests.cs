@@ -179,10 +179,10 @@ public class GameTests
 			Assert.InRange(GameRun.Darkness(s) - before, 0f, 0.1f);
 			GameRun.Clips(enemy).EventReadyToNextAttack();
 
-			// not guarding: hurt less the defence, the darkness rises by it
+			// not guarding: hurt less the defence, the darkness rises by it; the blow is sent as the start names the enemy
 			GameRun.RaiseAttack(s, enemy);
 			before = GameRun.Darkness(s);
-			GameRun.Clips(enemy).EventAttackActive();
+			s.Do(enemy.transform.parent.name + "/EnemyAnimationEvent.EventAttackActive");
 			s.Frames(1);
 			Assert.Equal(E.UNITSTATE.DAMAGED, player._state);
 			Assert.InRange(GameRun.Darkness(s) - before, hurt, hurt + 0.1f);

@@ -80,12 +80,12 @@ namespace WELROFEN
 		
 		public override bool Equals (object obj)
 		{
-			return base.Equals (obj);
+			return ( obj is LCDouble ) && ( this == (LCDouble) obj );
 		}
 		
 		public override int GetHashCode ()
 		{
-			return base.GetHashCode ();
+			return ((double)this).GetHashCode ();
 		}
 		
 		public static implicit operator double ( LCDouble lcValue )

@@ -80,12 +80,12 @@ namespace WELROFEN
 		
 		public override bool Equals (object obj)
 		{
-			return base.Equals (obj);
+			return ( obj is LCFloat ) && ( this == (LCFloat) obj );
 		}
 		
 		public override int GetHashCode ()
 		{
-			return base.GetHashCode ();
+			return ((float)this).GetHashCode ();
 		}
 		
 		public static implicit operator float ( LCFloat lcValue )

@@ -86,12 +86,12 @@ namespace WELROFEN
 		
 		public override bool Equals (object obj)
 		{
-			return base.Equals (obj);
+			return ( obj is LCInt ) && ( this == (LCInt) obj );
 		}
 		
 		public override int GetHashCode ()
 		{
-			return base.GetHashCode ();
+			return ((int)this).GetHashCode ();
 		}
 		
 		public static implicit operator int ( LCInt lcValue )

@@ -49,6 +49,8 @@ namespace WELROFEN
 			byte[] encodedByte =  new byte[originByte.Length+headLCAES.Length];
 			Array.Copy( headLCAES, 0, encodedByte, 0, headLCAES.Length);
 			Array.Copy( originByte, 0, encodedByte, headLCAES.Length, originByte.Length);
+			cTransform.Dispose();
+			rDel.Dispose();
 			
 			return encodedByte;
 		}
@@ -64,6 +66,13 @@ namespace WELROFEN
 			ICryptoTransform cTransform = rDel.CreateDecryptor();
 
 			var decodedByte = cTransform.TransformFinalBlock(cloneBytes, 0, cloneBytes.Length);
+			cTransform.Dispose();
+			rDel.Dispose();
+
+			// Strip the zero padding that encrypting added.
+			int length = decodedByte.Length;
+			while( length > 0 && decodedByte[length-1] == 0 ) length--;
+			Array.Resize( ref decodedByte, length );
 
 			return decodedByte;
 		}

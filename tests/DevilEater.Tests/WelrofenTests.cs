@@ -21,6 +21,11 @@ public class WelrofenTests
 		d = d / 2.0 - 0.25;
 		Assert.Equal(1.0, (double)d);
 		Assert.True(i == new LCInt(80));
+		// Equal values are equal however their keys were drawn, and hash alike.
+		Assert.True(i.Equals(new LCInt(80)) && f.Equals(new LCFloat(4.75f)) && d.Equals(new LCDouble(1.0)));
+		Assert.Equal(new LCInt(80).GetHashCode(), i.GetHashCode());
+		Assert.Equal(new LCFloat(4.75f).GetHashCode(), f.GetHashCode());
+		Assert.Equal(new LCDouble(1.0).GetHashCode(), d.GetHashCode());
 	}
 
 	[Fact]
@@ -31,9 +36,7 @@ public class WelrofenTests
 		Assert.True(LCSecurity.IsEncryptedByLCAES(sealedBytes));
 		Assert.False(LCSecurity.IsEncryptedByLCAES(plain));
 		byte[] back = LCSecurity.DecryptBytesByLCAES(sealedBytes);
-		// Zero padding: the block is filled with zeros after the text.
-		Assert.Equal(plain, new ArraySegment<byte>(back, 0, plain.Length).ToArray());
-		Assert.All(new ArraySegment<byte>(back, plain.Length, back.Length - plain.Length), b => Assert.Equal(0, b));
+		Assert.Equal(plain, back);   // the cipher's zero padding is not part of the data
 	}
 
 	[Fact]

@@ -105,7 +105,9 @@ public class CostumeItem : MonoBehaviour {
     void SetUnlock() {
         _unlockInfo.SetActive(true);
         _lockInfo.SetActive(false);
-        _packageInfo.SetActive(false);
+        if(_packageInfo != null){
+            _packageInfo.SetActive(false);
+        }
         _costumeBG.sprite = _sprite._costuneUnlockBG;
         _costumeSprite.sprite = _sprite._costumeUnlock[_id];
     }

@@ -69,9 +69,15 @@ public class PassiveManager : MonoBehaviour
 		_weaponDamage = dmg;
 	}
 
-	//이전 코스튬 패시브를 끄고 새 코스튬 패시브를 켠다. (이미 켜진 것은 두 번 넣지 않는다)
+	//이전 코스튬 패시브를 끄고 새 코스튬 패시브를 켠다. (무기와 같은 패시브도 코스튬 몫을 따로 넣는다)
+	//상점의 코스튬은 패시브를 직접 바꾸고 새 ID 를 저장하기 전에 부른다: 그때는 ID 만 바꾼다.
 	public void SetCostumeData(int costumeId)
 	{
+		if (costumeId != DataManager.Instance.PlayerCostumeID)
+		{
+			_costumeID = costumeId;
+			return;
+		}
 		if (_costumeID >= 0)
 		{
 			List<string> oldPassive = DataManager.Instance._costumeData[_costumeID]._passive;
@@ -85,10 +91,7 @@ public class PassiveManager : MonoBehaviour
 		List<string> passive = DataManager.Instance._costumeData[costumeId]._passive;
 		for (int i = 0; i < passive.Count; i++)
 		{
-			if (!_passiveList.Contains(passive[i]))
-			{
-				AddPassive(passive[i]);
-			}
+			AddPassive(passive[i]);
 		}
 	}
 

@@ -310,12 +310,12 @@ public class ShopController : MonoBehaviour {
 	}
 
 	public void OnValueChanged( Vector2 position ){
-		if (position.x >= 0) {
+		if (position.x > 0) {
 			_arrowLeft.SetActive( true );
 		} else {
 			_arrowLeft.SetActive( false );
 		}
-		if (position.x <= 1) {
+		if (position.x < 1) {
 			_arrowRight.SetActive( true );
 		} else {
 			_arrowRight.SetActive( false );

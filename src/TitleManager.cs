@@ -214,7 +214,7 @@ public class TitleManager : MonoBehaviour {
                     {
                         _showNotiOnCostume.SetActive(true);
                         _showNotiCostume.SetActive(true);
-                        return;
+                        break;
                     }
                     else
                     {
@@ -276,6 +276,8 @@ public class TitleManager : MonoBehaviour {
             Debug.Log(DataManager.Instance._costumeData[i]._unlockPrice + "     " + DataManager.Instance._aCoin);
             if(DataManager.Instance.GetCostumeData(i) != false)
             {
+                if(DataManager.Instance._costumeData[i]._type == E.COSTUMETYPE.PACKAGE)
+                    continue;
                 if(DataManager.Instance._costumeData[i]._unlockPrice <= DataManager.Instance._aCoin)
                 {
                     _showNotiOnCostume.SetActive(true);

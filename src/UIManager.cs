@@ -145,7 +145,7 @@ public class UIManager : MonoBehaviour
                 {
                     _showNotiOnCostume.SetActive(true);
                     _showNotiCostume.SetActive(true);
-                    return;
+                    break;
                 }
                 else
                 {

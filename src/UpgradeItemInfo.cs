@@ -169,7 +169,7 @@ public class UpgradeItemInfo : MonoBehaviour {
 	}
 
     public void SetWeaponOnSprite () {
-        _itemImage.sprite = _upgradeController._sprite._itemOnSprite[0];
+        _itemImage.sprite = _upgradeController._sprite.GetGunSprite(DataManager.Instance._weaponData[_id]._assetName);
 	}
     
     public void SetSkillIcon() {

@@ -60,6 +60,7 @@ public class UpgradeShowWeaponInfo : MonoBehaviour {
         _itemDesc.text = item._itemDesc;
         _itemDMG.text = item._itemDamage + " DMG";
         _itemName.text = item._itemName;
+        _itemSprite.sprite = item._itemImage.sprite;
 
         yield break;
     }

@@ -68,7 +68,7 @@ public class UpgradeStats : MonoBehaviour
 			yield break;
 		}
 		_upgradeController.CalculateAll();
-		_showPrice.text = DataManager.Instance._upgradePrice[2]._data[_Index].ToString();
+		_showPrice.text = price.ToString();
 		yield break;
 	}
 
@@ -162,6 +162,7 @@ public class UpgradeStats : MonoBehaviour
                 tempData = GetPassiveData(2);
 				_ThirdSkillUnlock.sprite = _upgradeController._sprite.GetIconSprite(tempData._icon);
 			}
+			_passiveToIndex++;
 		}
 		else
 		{
@@ -361,7 +362,7 @@ public class UpgradeStats : MonoBehaviour
 			else
 			{
 				_Index = DataManager.Instance.PlayerSpeedLv;
-				price =DataManager.Instance._upgradePrice[0]._data[_Index];
+				price =DataManager.Instance._upgradePrice[1]._data[_Index];
 				_showCurrentUpgradeStat += _Index * DataManager.Instance._upgradeData[1]._data._increaseAmount;
 			}
 
@@ -392,7 +393,7 @@ public class UpgradeStats : MonoBehaviour
 			else
 			{
 				_Index = DataManager.Instance.PlayerDefLv;
-				price =DataManager.Instance._upgradePrice[0]._data[_Index];
+				price =DataManager.Instance._upgradePrice[2]._data[_Index];
 				_showCurrentUpgradeStat += _Index * DataManager.Instance._upgradeData[2]._data._increaseAmount;
 			}
 

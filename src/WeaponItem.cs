@@ -114,7 +114,7 @@ public class WeaponItem : MonoBehaviour
 		{
 			for (int j = 0; j < _skillSprite.Count; j++)
 			{
-				if (j == _passive.Count)
+				if (j >= _passive.Count)
 				{
 					_skillSprite[j].gameObject.SetActive(value: false);
 					continue;

@@ -92,9 +92,11 @@ public class GameTests
 	{
 		using (Session s = new Session())
 		{
+			DataManager.Instance._aCoin = 300;      // a costume can be bought: the coin text still starts at 0
 			GameRun.StartAndLand(s);
 			GameManager game = GameManager.Instance;
 			Assert.Equal(E.GAMESTATE.PLAY, game._gameState);
+			Assert.Equal("0", s.Find<UIManager>()._displayCoin.text);
 			CBaseEmemy enemy = GameRun.FirstEnemy(s);
 			EnemyData data = DataManager.Instance._enemyData[enemy.name];
 			s.Do("Z");

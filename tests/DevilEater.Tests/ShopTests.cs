@@ -120,6 +120,41 @@ public class ShopTests
 		}
 	}
 
+	/// A data row whose costume shares the equipped weapon's passive: taking the costume off leaves the weapon's.
+	[Fact]
+	public void TakingOffACostumeThatSharesTheWeaponsPassiveKeepsTheWeapons()
+	{
+		using (Session s = new Session())
+		{
+			Data.PlayerEquipID = 1;
+			Data.PlayerCostumeID = 1;
+			s.Restart(false);
+			s.Until(() => Data._costumeData.Count > 0);
+			Data._costumeData[1]._passive.Add("PS_WEP_DMG");
+			s.Until(() => Engine.LoadedScene == 1);
+			s.Frames(1);
+			s.Do("TitleManager.OnCostumeShopOpen");
+			s.Do("CostumeItem0/CostumeItem.OnItemSelectToEquip");
+			Assert.Equal("24", s.Find<ShopController>()._userAtkText.text);
+			NoErrors();
+		}
+	}
+
+	/// A weapon row with one passive: the icon slots past it are hidden.
+	[Fact]
+	public void AWeaponWithOnePassiveHidesTheSlotsPastIt()
+	{
+		using (Session s = new Session())
+		{
+			Data._weaponData[1]._passive.RemoveAt(1);
+			s.Do("TitleManager.OnGunShopOpen");
+			WeaponItem pistol = s.Find<ShopController>()._weaponList[1];
+			Assert.True(pistol._skillSprite[0].gameObject.activeSelf);
+			Assert.False(pistol._skillSprite[1].gameObject.activeSelf || pistol._skillSprite[2].gameObject.activeSelf);
+			NoErrors();
+		}
+	}
+
 	[Fact]
 	public void InfoPopupsShowTheStatsSkillAndTheItemsPassives()
 	{

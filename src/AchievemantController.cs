@@ -97,13 +97,15 @@ public class AchievemantController : MonoBehaviour
 		}
 
 		CheckAchievement();
+		SetDailyArchievemant();
 	}
 
 	//줄 하나를 채운다. 보상 받기 버튼은 보상 대기 중일 때만 켠다.
 	private void SetItem(AchivemantItemInfo item, AchievemantData data, bool ready, int index)
 	{
 		item.SetController(this);
-		item.SetAchieve(data, DataManager.Instance.GetUserAchieveProgress(data._achievetype), index);
+		bool daily = DataManager.Instance._dailyAchieveData.Contains(data);
+		item.SetAchieve(data, daily ? PlayerPrefs.GetInt(string.Format("Daily{0}Progress", data._achievetype)) : DataManager.Instance.GetUserAchieveProgress(data._achievetype), index);
 		if (item._rewardObject != null)
 		{
 			item._rewardObject.SetActive(ready);

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 // 업적과 일일 업적의 진행도를 센다. (부트 씬 0, 씬이 바뀌어도 남는다)
 // 업적 진행도/성공/보상 상태는 DataManager(GLManager 저장 테이블)에 두고,
-// 일일 업적 보상 상태는 PlayerPrefs "Daily{i}Reward" (0 진행 중, 1 보상 대기, 2 받음)에 두며 날이 바뀌면 새로 시작한다.
+// 일일 업적 보상 상태는 PlayerPrefs "Daily{i}Reward" (0 진행 중, 1 보상 대기, 2 받음)에, 진행도는 "Daily{종류}Progress" 에 두며 날이 바뀌면 새로 시작한다.
 public class AchievemantManager : MonoBehaviour
 {
 	private const string DAILY_DAY_KEY = "DailyAchieveDay";
@@ -82,8 +82,9 @@ public class AchievemantManager : MonoBehaviour
 	{
 		CheckDailyDay();
 
-		int progress = DataManager.Instance.GetUserAchieveProgress(type) + value;
-		DataManager.Instance.SetUserAchieveProgress(type, progress);
+		string progressKey = string.Format("Daily{0}Progress", type);
+		int progress = PlayerPrefs.GetInt(progressKey) + value;
+		PlayerPrefs.SetInt(progressKey, progress);
 
 		List<AchievemantData> dailyData = DataManager.Instance._dailyAchieveData;
 		for (int i = 0; i < dailyData.Count; i++)
@@ -142,7 +143,7 @@ public class AchievemantManager : MonoBehaviour
 		for (int i = 0; i < dailyData.Count; i++)
 		{
 			PlayerPrefs.SetInt(string.Format("Daily{0}Reward", dailyData[i]._index), 0);
-			DataManager.Instance.SetUserAchieveProgress(dailyData[i]._achievetype, 0);
+			PlayerPrefs.SetInt(string.Format("Daily{0}Progress", dailyData[i]._achievetype), 0);
 		}
 	}
 }

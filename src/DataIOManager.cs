@@ -304,9 +304,9 @@ public class DataIOManager
 			return false;
 		}
 		
-		SaveCSVToStorage( storagePath, csvString );
+		result = SaveCSVToStorage( storagePath, csvString );
 		
-		return true;
+		return result;
 	}
 	
 	/// <summary>

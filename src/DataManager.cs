@@ -446,8 +446,8 @@ public class DataManager : MonoBehaviour
         _playerData._maxSkillShotBullet = parsedPlayerData["maxSkillShotBullet"].AsInt;
 
         _playerData._testatklv = parsedPlayerData["level_atk"].AsInt;
-        _playerData._testdeflv = parsedPlayerData["level_spd"].AsInt;
-        _playerData._testspdlv = parsedPlayerData["level_def"].AsInt;
+        _playerData._testdeflv = parsedPlayerData["level_def"].AsInt;
+        _playerData._testspdlv = parsedPlayerData["level_spd"].AsInt;
 
         parsedPlayerData = data["PlayerStateData"];
         _playerData._dicStateData = new Dictionary<string, PlayerStateData>();
@@ -1433,6 +1433,7 @@ public class DataManager : MonoBehaviour
             if (eventOnCoinChangeValue != null)
             {
                 eventOnCoinChangeValue();
+                return;
             }
             else
             {
@@ -1447,12 +1448,13 @@ public class DataManager : MonoBehaviour
         {
             _StatsNotiState = false;
         }
-        else if (_coin >= _upgradePrice[1]._data[PlayerDefLv])
+        else if (_coin >= _upgradePrice[2]._data[PlayerDefLv])
         {
             _StatsNotiState = true;
             if (eventOnCoinChangeValue != null)
             {
                 eventOnCoinChangeValue();
+                return;
             }
             else
             {
@@ -1467,7 +1469,7 @@ public class DataManager : MonoBehaviour
             {
                 _StatsNotiState = false;
             }
-            else if (_coin >= _upgradePrice[2]._data[PlayerSpeedLv])
+            else if (_coin >= _upgradePrice[1]._data[PlayerSpeedLv])
             {
                 _StatsNotiState = true;
                 if (eventOnCoinChangeValue != null)

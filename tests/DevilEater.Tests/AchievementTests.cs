@@ -108,6 +108,22 @@ public class AchievementTests
 	}
 
 	[Fact]
+	public void ANewDayRestartsADailyButNotTheCountOfAnAchievementOfItsKind()
+	{
+		using (Session s = new Session(false))
+		{
+			// a daily "play 3 games today" beside the Veteran (the boot reads the daily file last)
+			DataManager.Instance._dailyAchieveDataAsset = new TextAsset("index,name,desc,achieveType,successCount,rewardType,reward\n0,N,D,PLAYCOUNT,3,COIN,300");
+			ToTitle(s);
+			AchievemantManager.Instance.CheckArchievemant(E.ACHIEVEMANT.PLAYCOUNT, 1);   // GameManager's game over
+			PlayerPrefs.SetString("DailyAchieveDay", DateTime.Now.AddDays(-1).ToString("yyyyMMdd"));
+			s.Do("TitleManager.EventCreditOn");
+			s.Do("TitleManager.EventCreditOff");   // the new day's first daily check
+			Assert.StartsWith("1 / ", Row(s, E.ACHIEVEMANT.PLAYCOUNT)._currentProgress.text);
+		}
+	}
+
+	[Fact]
 	public void TheBossCountsUntilItsRewardIsTaken()
 	{
 		using (Session s = new Session())

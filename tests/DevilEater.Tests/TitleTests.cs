@@ -270,7 +270,7 @@ public class TitleTests
 			s.Do("Escape");
 			Assert.False(title._creditCanvas.gameObject.activeSelf);
 			Assert.Equal(1f, title._uiCanvasGroup.alpha);
-			Assert.Equal(1, DataManager.Instance.GetUserAchieveProgress(E.ACHIEVEMANT.CREDIT));   // 일일 업적 "크레딧 보기"
+			Assert.Equal(1, PlayerPrefs.GetInt("DailyCREDITProgress"));   // 일일 업적 "크레딧 보기"
 			Assert.DoesNotContain("Quit Game", Shown());
 			Assert.Empty(Engine.Exceptions);
 		}

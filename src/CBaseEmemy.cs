@@ -172,7 +172,7 @@ public class CBaseEmemy : CBaseUnit, IBaseEnemy
                 if (childs[i].name.Contains("Monster"))
                 {
                     _meshRenderer.Add(childs[i]);
-                    childs[i].materials[i].mainTexture = GameManager.Instance._monster2Tex[gameWave];
+                    childs[i].material.mainTexture = GameManager.Instance._monster2Tex[gameWave];
                 }
             }
 
@@ -362,6 +362,10 @@ public class CBaseEmemy : CBaseUnit, IBaseEnemy
         if (_direction == E.DIRECTION.D_LEFT)
         {
             transform.localScale = new Vector3(-1f, 1, 1);
+        }
+        else
+        {
+            transform.localScale = new Vector3(1f, 1, 1);
         }
 
         EnemyMove();
@@ -811,7 +815,7 @@ public class CBaseEmemy : CBaseUnit, IBaseEnemy
         {
             _guardEffect.Play();
         }
-        else
+        else if (_meshRenderer.Count != 0)
         {
             int hitEffectNum = PassiveManager.Instance._weaponHitEffectNum;
             if (hitEffectNum < 0 || hitEffectNum >= _hitEffect.Length)
@@ -996,7 +1000,7 @@ public class CBaseEmemy : CBaseUnit, IBaseEnemy
 
 
         // 모은 CP 시각화
-        int randGold = Random.Range(_minGold, _maxGold);
+        int randGold = Random.Range(_minGold, _maxGold + 1);
         GameManager.Instance.CoinDrain(this.transform.position, randGold);
         for (int i = 0; i < 3; ++i)
             GameManager.Instance.SoulDrain(this.transform.position, dropCp, true);

@@ -303,6 +303,7 @@ public class EnemyManager : MonoBehaviour
 					}
 					else
 					{
+						isHit = true;
 						float guardDamage = damage * _guardDmgRate;
 						_enemyLive[i].UnitDamaged ( guardDamage, false, true, false );
 					

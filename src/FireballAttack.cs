@@ -114,7 +114,7 @@ public class FireballAttack : MonoBehaviour
         {
             GameManager.Instance.PlayerMeteoDamage();
         }
-        else
+        else if (!_isEnergyBeam)
         {
             SoundManager.Instance.PlaySFXSound("SFX_fireball_blowup");
 

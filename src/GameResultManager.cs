@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using MacaronSDK;
 using UnityEngine;
 using UnityEngine.UI;
@@ -379,9 +380,9 @@ public class GameResultManager : MonoBehaviour
 		}
 		string remindDate = PlayerPrefs.GetString("reviewRemindDate", string.Empty);
 		bool canShow = true;
-		if (!string.IsNullOrEmpty(remindDate))
+		DateTime dateTime;
+		if (DateTime.TryParse(remindDate, CultureInfo.InvariantCulture, DateTimeStyles.None, out dateTime))
 		{
-			DateTime dateTime = DateTime.Parse(remindDate);
 			TimeSpan timeSpan = DateTime.Now - dateTime;
 			int seconds = (int)timeSpan.TotalSeconds;
 			float elapsed = Mathf.Abs(seconds);
@@ -403,7 +404,7 @@ public class GameResultManager : MonoBehaviour
 		CallbackDelegate onLater = delegate
 		{
 			PlayerPrefs.SetInt("reviewDone", 0);
-			PlayerPrefs.SetString("reviewRemindDate", DateTime.Now.ToString());
+			PlayerPrefs.SetString("reviewRemindDate", DateTime.Now.ToString(CultureInfo.InvariantCulture));
 		};
 		PlayerPrefs.SetInt("ShowReviewCount", ++showReviewCount);
 		PlayerPrefs.SetInt("PlayCountForReview", 0);

@@ -20,7 +20,7 @@ public class PopupGold : PopupForm {
 	{
         _title.text = LocalTextData.GetLocalText(strTitle,DataManager.Instance._languageKey);
         _desc.text = LocalTextData.GetLocalText("TEXT_COINDOUBLE_DESC",DataManager.Instance._languageKey);
-        _descCoin.text = string.Format("{0} X2)", GameManager.Instance._currentCoin);
+        _descCoin.text = string.Format("({0} X2)", GameManager.Instance._currentCoin);
         _confirmBtnText.text = LocalTextData.GetLocalText("TEXT_ENCOUNTER_OK_BT",DataManager.Instance._languageKey);
        
         _confirm1BtnText.text = LocalTextData.GetLocalText("TEXT_ENCOUNTER_OK_BT",DataManager.Instance._languageKey);

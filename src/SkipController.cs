@@ -56,7 +56,7 @@ public class SkipController : MonoBehaviour {
 
 				int firstDifficult = (int)(multi * 0.1f);
 				int scopDifficult = multi - 10 * firstDifficult;
-				_arrowImg.sizeDelta = new Vector2(66 + Mathf.Min(scopDifficult - 1, 10) * 68 , _arrowImg.rect.height);
+				_arrowImg.sizeDelta = new Vector2(66 + Mathf.Min(scopDifficult == 0 ? 9 : scopDifficult - 1, 10) * 68 , _arrowImg.rect.height);
 				int tempHighScore = highScore;
 				if (firstDifficult > 0 && scopDifficult < 9 && highScore < 400)
 				{

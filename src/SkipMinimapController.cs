@@ -54,7 +54,7 @@ public class SkipMinimapController : MonoBehaviour {
 
 	public void OnValueChanged(Vector2 position)
 	{
-		if (position.x >= 0) 
+		if (position.x > 0) 
 		{
 			_gradationLeft.SetActive(true);
 		}
@@ -62,7 +62,7 @@ public class SkipMinimapController : MonoBehaviour {
 		{
 			_gradationLeft.SetActive(false);
 		}
-		if (position.x <= 1)
+		if (position.x < 1)
 		{
 			_gradationRight.SetActive(true);
 		}

@@ -98,12 +98,12 @@ public class UnitPlayer : CBaseUnit
 
 	private float SkillAttackSpeedCalc()
 	{
-		return ( 1 / ( 1 + _passiveEffect._fastSkillMotion ) );
+		return ( 1 + _passiveEffect._fastSkillMotion );
 	}
 
 	private float AttackSpeedAfterJustGuardCalc()
 	{
-		return AttackSpeedPerSecCalc() / ( 1+_passiveEffect._spdUpAfterJguard );
+		return AttackSpeedPerSecCalc() * ( 1+_passiveEffect._spdUpAfterJguard );
 	}
 
 	private float JDBuffTimeCalc()
@@ -236,9 +236,9 @@ public class UnitPlayer : CBaseUnit
 		_crptParticle.Stop();
 
 		_currentPlayerStat = ( DataManager.Instance._playerData.Clone() ) as PlayerData;
-		_atkLv = _currentPlayerStat._testatklv;
-		_spdLv = _currentPlayerStat._testspdlv;
-		_defLv = _currentPlayerStat._testdeflv;
+		_atkLv = DataManager.Instance.PlayerAtkLv;
+		_spdLv = DataManager.Instance.PlayerSpeedLv;
+		_defLv = DataManager.Instance.PlayerDefLv;
 
 		_passiveEffect = PassiveManager.Instance.GetPassiveData();
 		_weaponAtk = PassiveManager.Instance._weaponDamage;
@@ -300,6 +300,7 @@ public class UnitPlayer : CBaseUnit
 							curEvent[j].time = evt.time;
 					}
 				}
+				_animation[i].events = curEvent;
 
 				if ( bAdded )
 					_animation[i].AddEvent( evt );
@@ -325,6 +326,7 @@ public class UnitPlayer : CBaseUnit
 				}
 				if ( bAdded )
 					_animation[i].AddEvent( evt );
+				curEvent = _animation[i].events;
 
 
 				// 강제로 종료하는 state
@@ -343,6 +345,7 @@ public class UnitPlayer : CBaseUnit
 							curEvent[j].time = endEvt.time;
 					}
 				}
+				_animation[i].events = curEvent;
 				if ( bAdded )
 					_animation[i].AddEvent( endEvt );
 			}

@@ -17,6 +17,11 @@ namespace UnityEngine
 				for (int i = 0; i < copy.Length; i++) copy[i] = _events[i].Copy();
 				return copy;
 			}
+			set
+			{
+				_events.Clear();
+				foreach (AnimationEvent evt in value) _events.Add(evt.Copy());
+			}
 		}
 		public void AddEvent(AnimationEvent evt) { _events.Add(evt.Copy()); }
 	}

@@ -84,7 +84,8 @@ public class GameTests
 {
 	static float BaseDamage()
 	{
-		return (DataManager.Instance._playerData._attack + PassiveManager.Instance._weaponDamage) * (1 + PassiveManager.Instance.GetPassiveData()._totalDmgUp);
+		DataManager data = DataManager.Instance;
+		return (data._playerData._attack + data.PlayerAtkLv * data._upgradeData[0]._data._increaseAmount + PassiveManager.Instance._weaponDamage) * (1 + PassiveManager.Instance.GetPassiveData()._totalDmgUp);
 	}
 
 	[Fact]
@@ -106,7 +107,7 @@ public class GameTests
 			Assert.False(enemy._live);
 			Assert.Equal(1, game.GameScore);
 			s.Frames(150);
-			Assert.InRange(game._currentCoin, data._minGold, data._maxGold - 1);
+			Assert.InRange(game._currentCoin, data._minGold, data._maxGold);
 			Assert.Equal(game._currentCoin.ToString(), s.Find<UIManager>()._displayCoin.text);
 
 			UnitPlayer player = s.Find<UnitPlayer>();
@@ -127,6 +128,7 @@ public class GameTests
 	{
 		using (Session s = new Session())
 		{
+			DataManager.Instance.PlayerAtkLv = 3;   // three ATK upgrades bought
 			GameRun.StartAndLand(s);
 			UnitPlayer player = s.Find<UnitPlayer>();
 			CBaseEmemy enemy = GameRun.FirstEnemy(s);
@@ -222,6 +224,8 @@ public class GameTests
 	{
 		using (Session s = new Session())
 		{
+			DataManager.Instance.PlayerEquipID = 2;   // a weapon with the passive that speeds attacks after a just guard
+			PassiveManager.Instance.SetPassiveData();
 			GameRun.StartAndLand(s);
 			UnitPlayer player = s.Find<UnitPlayer>();
 			CBaseEmemy enemy = GameRun.FirstEnemy(s);
@@ -241,6 +245,17 @@ public class GameTests
 				GameRun.Clips(enemy).EventReadyToNextAttack();
 				s.Until(() => !player._isGuardMode, 60);
 			}
+
+			// an attack right after a just guard runs faster by the passive's share
+			GameRun.RaiseAttack(s, enemy);
+			s.Do("D");
+			s.Frames(5);
+			GameRun.Clips(enemy).EventAttackActive();
+			s.Frames(10);
+			s.Do("PlayerAnimationEvent.EventCanChangeState");
+			s.Do("Z");
+			float speed = DataManager.Instance._playerData._attackRate * (1 + PassiveManager.Instance.GetPassiveData()._spdUpAfterJguard);
+			Assert.Equal(speed, player._animator.speed, 3);
 		}
 	}
 
@@ -249,6 +264,7 @@ public class GameTests
 	{
 		using (Session s = new Session())
 		{
+			DataManager.Instance.PlayerSpeedLv = 10;   // past level 9: the skill shot's motion 20 % faster
 			GameRun.StartAndLand(s);
 			UnitPlayer player = s.Find<UnitPlayer>();
 			EnemyManager enemies = s.Find<EnemyManager>();
@@ -268,6 +284,7 @@ public class GameTests
 			float[] hp = Array.ConvertAll(enemies._enemyLive.ToArray(), e => e._hp);
 			s.Do("A");
 			Assert.Equal(E.UNITSTATE.SATTACK_1, player._state);
+			Assert.Equal(1.2f, player._animator.speed, 3);
 			s.Do("PlayerAnimationEvent.EventUnitSpecialAttackActive");
 			Assert.Equal(reload * 3, player._skillgauge);
 			float skill = (int)(BaseDamage() * DataManager.Instance._playerData._skillShotDmgMult);
@@ -385,7 +402,7 @@ public class GameTests
 			int saved = DataManager.Instance._coin;
 			enemy.UnitMustDead();
 			s.Frames(150);
-			Assert.InRange(game._currentCoin, data._minGold, data._maxGold - 1);
+			Assert.InRange(game._currentCoin, data._minGold, data._maxGold);
 			Assert.Equal(saved + game._currentCoin, DataManager.Instance._coin);
 
 			// a big drop (a gold monster's) split over the five coins, then a small one of a coin each

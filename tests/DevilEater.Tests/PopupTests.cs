@@ -33,7 +33,7 @@ public class PopupTests
 	/// its confirm reaches the caller's confirm (the angel shop's buttons pass the package index).
 	[Theory]
 	[InlineData("Buff_0", "PopupBuff", "Angel's Blessing", "Watch an ad to receive a blessing.\nAll stats go up!", "", "ok:")]
-	[InlineData("Gold_0", "PopupGold", "Double Gold", "7 X2)", "", "ok:")]
+	[InlineData("Gold_0", "PopupGold", "Double Gold", "(7 X2)", "", "ok:")]
 	[InlineData("Error_0", "PopupError", "Notice", "No ad is available right now. Please try again later.", "", "ok:")]
 	[InlineData("Exit_0", "PopUpExit", "Quit Game", "Do you want to quit the game?", "", "ok:")]
 	[InlineData("Review_0", "PopupReview", "Enjoying the game?", "A rating would help us a lot!", "", "ok:")]

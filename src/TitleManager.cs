@@ -339,8 +339,8 @@ public class TitleManager : MonoBehaviour {
 	public void CheckNotiStats()
 	{
 		if(DataManager.Instance._coin >= DataManager.Instance._upgradePrice[0]._data[DataManager.Instance.PlayerAtkLv]
-		   || DataManager.Instance._coin >= DataManager.Instance._upgradePrice[1]._data[DataManager.Instance.PlayerDefLv] 
-		   || DataManager.Instance._coin >= DataManager.Instance._upgradePrice[2]._data[DataManager.Instance.PlayerSpeedLv])
+		   || DataManager.Instance._coin >= DataManager.Instance._upgradePrice[2]._data[DataManager.Instance.PlayerDefLv] 
+		   || DataManager.Instance._coin >= DataManager.Instance._upgradePrice[1]._data[DataManager.Instance.PlayerSpeedLv])
 		{
 			_SHOWNotiStats.SetActive(true);
             _showNotiOnStats.SetActive(true);

@@ -38,7 +38,7 @@ public class EnemyManager : MonoBehaviour
     public int _summonCount;
 
     private StringBuilder _string;
-    private EnemyData _getEnemyInfo;
+    private EnemyData _summonEnemyInfo;
     
     // 데이터 매니저 변수
     private DataManager _dataManager;
@@ -138,11 +138,11 @@ public class EnemyManager : MonoBehaviour
             {
                 if (_countMonster > 3) _countMonster = 0;
 
-                _getEnemyInfo = null;
+                _summonEnemyInfo = null;
 
-                _getEnemyInfo = GetEnemyInfo(_stageInfo);
+                _summonEnemyInfo = GetEnemyInfo(_stageInfo);
             
-                _enemyDead[0].EnemySummon(_getEnemyInfo, _enemyLive.Count, _dataManager._stageData[_stageInfo]._enemyHpMult);
+                _enemyDead[0].EnemySummon(_summonEnemyInfo, _enemyLive.Count, _dataManager._stageData[_stageInfo]._enemyHpMult);
                 _enemyLive.Add(_enemyDead[0]);
                 _enemyDead.RemoveAt(0);
 
@@ -192,49 +192,49 @@ public class EnemyManager : MonoBehaviour
         // 그 스테이지 정보
         _stageInfo = GameManager.Instance._gameStage;
 
-        _getEnemyInfo = null;
+        _summonEnemyInfo = null;
 
-        _getEnemyInfo = GetEnemyInfo(_stageInfo);
+        _summonEnemyInfo = GetEnemyInfo(_stageInfo);
 
-        _bossEnemy.EnemySummon(_getEnemyInfo, _enemyLive.Count, _dataManager._stageData[_stageInfo]._enemyHpMult, false);
+        _bossEnemy.EnemySummon(_summonEnemyInfo, _enemyLive.Count, _dataManager._stageData[_stageInfo]._enemyHpMult, false);
         _summonCount++;
     }
 
     // 스테이지에 따른 적 정보를 가져온다.
     EnemyData GetEnemyInfo ( int stage )
     {
-        List<StagePoolData> tempKeyList = _dataManager._stageData[stage]._stagePoolData;
+        List<StagePoolData> stagePool = _dataManager._stageData[stage]._stagePoolData;
 
-        EnemyData temp = new EnemyData();
+        EnemyData enemyInfo = new EnemyData();
 
         float min = 0f;		// 루핑할 때마다 변하는 최소치
-        float max = tempKeyList[0]._ratio;		// 루핑할 때마다 변하는 최대치
-        float ran = Random.Range ( 0f, 1f );	// 최대 최소치 내에 떨어진 값인지 체크하기 위한 변수
+        float max = stagePool[0]._ratio;		// 루핑할 때마다 변하는 최대치
+        float randomValue = Random.Range ( 0f, 1f );	// 최대 최소치 내에 떨어진 값인지 체크하기 위한 변수
 
-        for ( int i = 0; i < tempKeyList.Count; i++ )
+        for ( int i = 0; i < stagePool.Count; i++ )
         {
-            if ( min <= ran && max > ran )
+            if ( min <= randomValue && max > randomValue )
             {
-                temp = _dataManager._enemyData[tempKeyList[i]._key];
-                temp._killCP = tempKeyList[i]._killCP;
+                enemyInfo = _dataManager._enemyData[stagePool[i]._key];
+                enemyInfo._killCP = stagePool[i]._killCP;
                 break;
             }
 
-            if ((i + 1) == tempKeyList.Count) min += tempKeyList[i]._ratio;
+            if ((i + 1) == stagePool.Count) min += stagePool[i]._ratio;
 
-            if ((i + 1) < tempKeyList.Count) max += tempKeyList[i + 1]._ratio;
+            if ((i + 1) < stagePool.Count) max += stagePool[i + 1]._ratio;
 
             if ( max > 1f ) max = 1f;
 
-            if ( i == tempKeyList.Count - 1 )
+            if ( i == stagePool.Count - 1 )
             {
-                temp = _dataManager._enemyData[tempKeyList[i]._key];
-                temp._killCP = tempKeyList[i]._killCP;
+                enemyInfo = _dataManager._enemyData[stagePool[i]._key];
+                enemyInfo._killCP = stagePool[i]._killCP;
                 break;
             }
         }
 
-        return temp;
+        return enemyInfo;
     }
     
     // 플레이어 공격 시 데미지 도달

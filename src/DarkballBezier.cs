@@ -32,13 +32,13 @@ public class DarkballBezier : MonoBehaviour
 
         Vector2 startMoveBezier = new Vector2(_startPos.x + UnityEngine.Random.Range(-1f, 2.5f), _startPos.y + UnityEngine.Random.Range(-2f, 2f));
 
-        List<Vector2> BezierMove;
-        UtilFuncs.calcBezier(_startPos, _endPos, _controlPos1, _controlPos2, 90, out BezierMove);
+        List<Vector2> bezierPoints;
+        UtilFuncs.calcBezier(_startPos, _endPos, _controlPos1, _controlPos2, 90, out bezierPoints);
 
         _moveList = new List<Vector2>();
-        for (int i = 0; i < BezierMove.Count; i += 2)
+        for (int i = 0; i < bezierPoints.Count; i += 2)
         {
-            _moveList.Add(BezierMove[i]);
+            _moveList.Add(bezierPoints[i]);
         }
 
         gameObject.SetActive(true);

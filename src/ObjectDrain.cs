@@ -24,24 +24,24 @@ public class ObjectDrain : MonoBehaviour
 
 	public void Gogo()
 	{
-		float randomRange = Random.Range(-0.2f,0.2f);
-		float randomRange2 = Random.Range(-0.2f,0.2f);
+		float randomX = Random.Range(-0.2f,0.2f);
+		float randomY = Random.Range(-0.2f,0.2f);
 		_startPos = gameObject.transform.position;
 		_endPos = _endObject.transform.position;
 
-		_controlPos1 = new Vector3 (_control1Object.transform.position.x+randomRange, _control1Object.transform.position.y+randomRange2,0f);
-		_controlPos2 = new Vector3 (_control2Object.transform.position.x+randomRange, _control2Object.transform.position.y+randomRange2,0f);
+		_controlPos1 = new Vector3 (_control1Object.transform.position.x+randomX, _control1Object.transform.position.y+randomY,0f);
+		_controlPos2 = new Vector3 (_control2Object.transform.position.x+randomX, _control2Object.transform.position.y+randomY,0f);
 
-		Vector2 t = new Vector2(_startPos.x+Random.Range(-1f,2.5f), _startPos.y+Random.Range(-2f,2f));
+		Vector2 controlPoint = new Vector2(_startPos.x+Random.Range(-1f,2.5f), _startPos.y+Random.Range(-2f,2f));
 
-		List<Vector2> _list;
-		UtilFuncs.calcBezier(_startPos,_endPos,(Vector3)t,(Vector3)t,90,out _list);
+		List<Vector2> bezierPoints;
+		UtilFuncs.calcBezier(_startPos,_endPos,controlPoint,controlPoint,90,out bezierPoints);
 
 
 		_moveList = new List<Vector2>();
-		for(int i=0 ; i<_list.Count;i+=3)
+		for(int i=0 ; i<bezierPoints.Count;i+=3)
 		{
-			_moveList.Add(_list[i]);
+			_moveList.Add(bezierPoints[i]);
 		}
 
 		gameObject.SetActive(true);

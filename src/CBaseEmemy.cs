@@ -256,10 +256,10 @@ public class CBaseEmemy : CBaseUnit, IBaseEnemy
             }
 
             ParticleSystem[] particles = _monsters[3].GetComponentsInChildren<ParticleSystem>();
-            string num = string.Format("fx_head_aura_{0}", gameWave + 1);
+            string auraName = string.Format("fx_head_aura_{0}", gameWave + 1);
             for (int i = 0; i < particles.Length; ++i)
             {
-                if (particles[i].gameObject.name.CompareTo(num) == 0)
+                if (particles[i].gameObject.name.CompareTo(auraName) == 0)
                 {
                     _tankerHeadAura = particles[i];
                 }
@@ -614,7 +614,7 @@ public class CBaseEmemy : CBaseUnit, IBaseEnemy
             {
                 Transform weaponTrans = _weaponMesh[i].GetComponent<Transform>();
 
-                GameObject mFireball = (GameObject)Instantiate(GameManager.Instance._mobSkillFireball, new Vector3(weaponTrans.position.x, weaponTrans.position.y, weaponTrans.position.z), Quaternion.identity);
+                GameObject mFireball = Instantiate(GameManager.Instance._mobSkillFireball, new Vector3(weaponTrans.position.x, weaponTrans.position.y, weaponTrans.position.z), Quaternion.identity);
                 FireballAttack mFireballAttack = mFireball.GetComponent<FireballAttack>();
                 mFireballAttack._attack = _attack;
                 mFireballAttack.Gogo(0.2f);
@@ -642,7 +642,7 @@ public class CBaseEmemy : CBaseUnit, IBaseEnemy
     public void MonsterSkill2()
     {      
         Vector3 pos = new Vector3(_cloudEffect.gameObject.transform.position.x - 2f, _cloudEffect.gameObject.transform.position.y, _cloudEffect.gameObject.transform.position.z);
-        GameObject mFireball = (GameObject)Instantiate(GameManager.Instance._mobSkillMeteo, pos, Quaternion.identity);
+        GameObject mFireball = Instantiate(GameManager.Instance._mobSkillMeteo, pos, Quaternion.identity);
         FireballAttack mFireballAttack = mFireball.GetComponent<FireballAttack>();
         mFireballAttack._attack = _attack;
         mFireballAttack._isMeteo = true;
@@ -699,7 +699,7 @@ public class CBaseEmemy : CBaseUnit, IBaseEnemy
             {
                 Transform weaponTrans = _weaponMesh[i].GetComponent<Transform>();
 
-                GameObject mFireball = (GameObject)Instantiate(GameManager.Instance._mobSkillFireball, new Vector3(weaponTrans.position.x, weaponTrans.position.y, weaponTrans.position.z), Quaternion.identity);
+                GameObject mFireball = Instantiate(GameManager.Instance._mobSkillFireball, new Vector3(weaponTrans.position.x, weaponTrans.position.y, weaponTrans.position.z), Quaternion.identity);
                 FireballAttack mFireballAttack = mFireball.GetComponent<FireballAttack>();
                 mFireballAttack._attack = _attack;
                 mFireballAttack.Gogo(0.1f);

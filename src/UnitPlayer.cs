@@ -67,7 +67,7 @@ public class UnitPlayer : CBaseUnit
 	// 계산 부분---------------------------------------------------------------------------------------------------------
 	private float AttackCalc()
 	{
-		return ( _currentPlayerStat._attack + DataManager.Instance._upgradeData[0]._data._increaseAmount * _atkLv + _weaponAtk ) * 
+		return ( _currentPlayerStat._attack + DataManager.Instance._upgradeData[(int)E.Upgrade.Attack]._data._increaseAmount * _atkLv + _weaponAtk ) * 
 			( 1 + _passiveEffect._totalDmgUp ) * _adsBuff;
 	}
 
@@ -93,7 +93,7 @@ public class UnitPlayer : CBaseUnit
 
 	private float AttackSpeedPerSecCalc()
 	{
-		return ( _currentPlayerStat._attackRate + DataManager.Instance._upgradeData[1]._data._increaseAmount * _spdLv ) * ( 1 + _passiveEffect._speedUp );
+		return ( _currentPlayerStat._attackRate + DataManager.Instance._upgradeData[(int)E.Upgrade.AttackSpeed]._data._increaseAmount * _spdLv ) * ( 1 + _passiveEffect._speedUp );
 	}
 
 	private float SkillAttackSpeedCalc()
@@ -123,7 +123,7 @@ public class UnitPlayer : CBaseUnit
 
 	private float DefenceCalc( float damage )
 	{
-		return Mathf.Max( damage * ( 1 - ( ( _currentPlayerStat._defence + DataManager.Instance._upgradeData[2]._data._increaseAmount * _defLv ) * ( 1 + _passiveEffect._totalDefUp + ( _adsBuff - 1 ) ) ) * 0.01f ), 0 );
+		return Mathf.Max( damage * ( 1 - ( ( _currentPlayerStat._defence + DataManager.Instance._upgradeData[(int)E.Upgrade.Defence]._data._increaseAmount * _defLv ) * ( 1 + _passiveEffect._totalDefUp + ( _adsBuff - 1 ) ) ) * 0.01f ), 0 );
 	}
 
 	private float SkillAttackCalc()
@@ -378,10 +378,10 @@ public class UnitPlayer : CBaseUnit
 
 		for ( int i = 0; i < _adsShieldCount; ++i )
 		{
-			GameObject aa = Instantiate( _adShieldObject );
-			aa.transform.SetParent( this.gameObject.transform, false );
+			GameObject shield = Instantiate( _adShieldObject );
+			shield.transform.SetParent( this.gameObject.transform, false );
 
-			_adShieldEffect.Add(aa.GetComponent<Animator>());
+			_adShieldEffect.Add(shield.GetComponent<Animator>());
 		}
 		_adShieldObject.gameObject.SetActive( false );
 		if ( _adsShieldCount > 0 )
@@ -614,7 +614,6 @@ public class UnitPlayer : CBaseUnit
 
 	public void EventSkipGunEffet()
 	{
-		float sDeleyTime = 0;
 		for ( int i = 0; i < _skipGunEffect.Length; i++ )
 		{	
 			_skipGunEffect[i].Play();
@@ -628,7 +627,6 @@ public class UnitPlayer : CBaseUnit
 			GameManager.Instance.SetTutorialOff( 0 );
 		}
 
-		float sDeleyTime = 0;
 		if(arm.CompareTo("left") == 0 )
 		{
 			if(_isCritical)
@@ -1560,19 +1558,19 @@ public class UnitPlayer : CBaseUnit
 			{
 				List<NativeTouch> touches = InputManager.instance.touches;
 
-				bool isF = false;
+				bool isForceTouch = false;
 				if ( touches.Count > 0 )
 				{
 					foreach ( NativeTouch touch in touches )
 					{
 						if ( touch.force >= 6 )
 						{
-							isF = true;
+							isForceTouch = true;
 							break;
 						}
 					}
 
-					if ( isF == true )
+					if ( isForceTouch == true )
 					{
 						ForceTouch();
 						_isCheck3DTouch = false;

@@ -19,17 +19,17 @@ public class SkillGaugeController : MonoBehaviour
 
 	public void InitGauge(int count)
 	{
-		float num = 360f / (float)count;
+		float angle = 360f / count;
 		for (int i = 0; i < count; i++)
 		{
-			GameObject gameObject = Object.Instantiate(_gaugePrefabObj);
-			gameObject.transform.SetParent(base.gameObject.transform, worldPositionStays: false);
-			RectTransform component = gameObject.GetComponent<RectTransform>();
-			component.anchoredPosition = new Vector3(6f, 0f, 0f);
-			component.rotation = Quaternion.Euler(0f, 0f, num * (float)i + 90f + num);
-			component.SetSiblingIndex(i + 3);
-			SkillGauge component2 = gameObject.GetComponent<SkillGauge>();
-			_gaugeObjs.Add(component2);
+			GameObject gaugeObj = Object.Instantiate(_gaugePrefabObj);
+			gaugeObj.transform.SetParent(gameObject.transform, worldPositionStays: false);
+			RectTransform rectTransform = gaugeObj.GetComponent<RectTransform>();
+			rectTransform.anchoredPosition = new Vector3(6f, 0f, 0f);
+			rectTransform.rotation = Quaternion.Euler(0f, 0f, angle * i + 90f + angle);
+			rectTransform.SetSiblingIndex(i + 3);
+			SkillGauge skillGauge = gaugeObj.GetComponent<SkillGauge>();
+			_gaugeObjs.Add(skillGauge);
 		}
 	}
 
@@ -45,14 +45,14 @@ public class SkillGaugeController : MonoBehaviour
 				return;
 			}
 			SkillGauge skillGauge = _gaugeObjs[index];
-			skillGauge._onImg.gameObject.SetActive(value: true);
+			skillGauge._onImg.gameObject.SetActive(true);
 			return;
 		}
 		if (_loadedBulletCount == 0)
 		{
 			return;
 		}
-		_skillBulletCharge.gameObject.SetActive(value: true);
+		_skillBulletCharge.gameObject.SetActive(true);
 		_skillBulletCharge.gameObject.transform.localScale = Vector3.zero;
 		_skillBulletCharge.color = new Color(1f, 1f, 1f, 1f);
 		SoundManager.Instance.PlaySFXSound("SFX_SkillShotDraw");
@@ -75,20 +75,20 @@ public class SkillGaugeController : MonoBehaviour
 		RectTransform rTransform = sg.GetComponent<RectTransform>();
 		float startAngle = rTransform.localEulerAngles.z;
 		int objCount = _gaugeObjs.Count;
-		float angle = 360f / (float)objCount;
-		bool bCheck = false;
+		float angle = 360f / objCount;
+		bool isCharged = false;
 		while (true)
 		{
 			float nowT = (Time.time - startTime) / time;
 			float newAngle = Mathf.Lerp(0f, -360f, nowT);
 			rTransform.rotation = Quaternion.Euler(0f, 0f, startAngle + newAngle);
-			if (!bCheck && Mathf.Abs(newAngle) >= angle * (float)index + angle)
+			if (!isCharged && Mathf.Abs(newAngle) >= angle * index + angle)
 			{
-				bCheck = true;
+				isCharged = true;
 				SkillBulletCharge(index);
 				if (_reloadCount < index)
 				{
-					sg._onImg.gameObject.SetActive(value: false);
+					sg._onImg.gameObject.SetActive(false);
 				}
 			}
 			if (Mathf.Abs(newAngle) >= 360f)
@@ -98,15 +98,15 @@ public class SkillGaugeController : MonoBehaviour
 			yield return new WaitForEndOfFrame();
 		}
 		yield return new WaitForEndOfFrame();
-		rTransform.rotation = Quaternion.Euler(0f, 0f, angle * (float)index + 90f + angle);
+		rTransform.rotation = Quaternion.Euler(0f, 0f, angle * index + 90f + angle);
 	}
 
 	private void SkillBulletCharge(int index)
 	{
-		float num = (float)(index + 1) / (float)_gaugeObjs.Count;
-		RectTransform component = _skillBulletCharge.gameObject.GetComponent<RectTransform>();
-		component.localScale = new Vector3(num + 1f, num + 1f, num + 1f);
-		_skillBulletCharge.color = new Color(1f, 1f, 1f, 1f - num);
+		float chargeRate = (float)(index + 1) / _gaugeObjs.Count;
+		RectTransform rectTransform = _skillBulletCharge.gameObject.GetComponent<RectTransform>();
+		rectTransform.localScale = new Vector3(chargeRate + 1f, chargeRate + 1f, chargeRate + 1f);
+		_skillBulletCharge.color = new Color(1f, 1f, 1f, 1f - chargeRate);
 		if (index == _gaugeObjs.Count / 3)
 		{
 			Reset();

@@ -177,7 +177,7 @@ public class GameResultManager : MonoBehaviour
 			_nextBestSign.SetActive(false);
 			_bestText.text = string.Format("{0}", _bestScore);
 			RectTransform bestSignRect = _bestSign.GetComponent<RectTransform>();
-			bestSignRect.localPosition = new Vector2(bestSignRect.localPosition.x + (float)(_bestScore - 1) * 6.64f, bestSignRect.localPosition.y);
+			bestSignRect.localPosition = new Vector2(bestSignRect.localPosition.x + (_bestScore - 1) * 6.64f, bestSignRect.localPosition.y);
 		}
 		PlayerPrefs.SetInt("PlayCountForReview", ++playCount);
 		_everyplayButtonImage.gameObject.SetActive(Everyplay.IsRecordingSupported());
@@ -195,17 +195,17 @@ public class GameResultManager : MonoBehaviour
 	{
 		float time = 0.5f;
 		float startTime = Time.time;
-		float movepos = 0f;
-		float movepos2 = 0f;
+		float playerPosX = 0f;
+		float miniRoadPosX = 0f;
 		float playerOringPosX = _playerObj.localPosition.x;
-		float miniloadOriPosX = _miniRoadMoveFirst.localPosition.x;
+		float miniRoadOriPosX = _miniRoadMoveFirst.localPosition.x;
 		while (true)
 		{
 			float p = (Time.time - startTime) / time;
-			movepos = (int)Mathf.Lerp(playerOringPosX, 0f, p);
-			movepos2 = (int)Mathf.Lerp(miniloadOriPosX, -340f, p);
-			_playerObj.localPosition = new Vector2(movepos, _playerObj.localPosition.y);
-			_miniRoadMoveFirst.localPosition = new Vector2(movepos2, _miniRoadMoveFirst.localPosition.y);
+			playerPosX = (int)Mathf.Lerp(playerOringPosX, 0f, p);
+			miniRoadPosX = (int)Mathf.Lerp(miniRoadOriPosX, -340f, p);
+			_playerObj.localPosition = new Vector2(playerPosX, _playerObj.localPosition.y);
+			_miniRoadMoveFirst.localPosition = new Vector2(miniRoadPosX, _miniRoadMoveFirst.localPosition.y);
 			if (p >= 1f)
 			{
 				break;
@@ -221,9 +221,7 @@ public class GameResultManager : MonoBehaviour
 		int value = 0;
 		int bestScore = _bestScore;
 		float playerOringPosX = _playerObj.localPosition.x;
-		float miniRoadOriPosX = _miniRoadMoveFirst.localPosition.x;
 		bool isOver = false;
-		int resultScore = 0;
 		while (true)
 		{
 			float p = (Time.time - startTime) / time;
@@ -243,7 +241,7 @@ public class GameResultManager : MonoBehaviour
 			}
 			if (!isOver)
 			{
-				_playerObj.localPosition = new Vector2(playerOringPosX + (float)(value - 1) * 6.64f, _playerObj.localPosition.y);
+				_playerObj.localPosition = new Vector2(playerOringPosX + (value - 1) * 6.64f, _playerObj.localPosition.y);
 			}
 			if (value > _bestScore && _bestSign.activeSelf && !_playBestScore)
 			{
@@ -281,10 +279,9 @@ public class GameResultManager : MonoBehaviour
 
 	private void CheckCanSkip(int score)
 	{
-		int skipScore = score;
-		if (skipScore >= 25)
+		if (score >= 25)
 		{
-			int value = skipScore / 25;
+			int value = score / 25;
 			int maxOrder = DataManager.Instance._gameSettings._stageJumpMax / 25;
 			value = Mathf.Min(value, maxOrder);
 			int skipOrder = PlayerPrefs.GetInt("CanSkipOrder", 0);
@@ -303,7 +300,6 @@ public class GameResultManager : MonoBehaviour
 		int value = 0;
 		int originBestScore = _bestScore;
 		float miniRoadOriPosX = _miniRoadMoveFirst.localPosition.x;
-		float tttt = 0f;
 		int halfStage = 50;
 		int nowCycle = 0;
 		int cutScore = 100;
@@ -314,7 +310,7 @@ public class GameResultManager : MonoBehaviour
 			value = (int)Mathf.Lerp(100f, score, p);
 			_playerScoreText.text = string.Format("{0}", value);
 			_scoreText.DisplayKillCount(value);
-			_miniRoadMoveFirst.localPosition = new Vector2(miniRoadOriPosX + (float)(value - (cutScore + nowCycle * halfStage) - 1) * -6.64f, _miniRoadMoveFirst.localPosition.y);
+			_miniRoadMoveFirst.localPosition = new Vector2(miniRoadOriPosX + (value - (cutScore + nowCycle * halfStage) - 1) * -6.64f, _miniRoadMoveFirst.localPosition.y);
 			if (value > _bestScore && _bestSign.activeSelf && !_playBestScore)
 			{
 				SoundManager.Instance.PlaySFXSound("SFX_PlayerHit");
@@ -414,11 +410,11 @@ public class GameResultManager : MonoBehaviour
 	private IEnumerator StartThanksPopup()
 	{
 		yield return new WaitForSeconds(0.5f);
-		CallbackDelegate OnConfirm = delegate
+		CallbackDelegate onConfirm = delegate
 		{
 			SoundManager.Instance.PlaySFXSound("SFX_bt_ok");
 		};
-		PopupManager.Instance.ActivePopup("Error_3", OnConfirm);
+		PopupManager.Instance.ActivePopup("Error_3", onConfirm);
 	}
 
 	public void EventBestScoreAnimEnd()
@@ -464,10 +460,10 @@ public class GameResultManager : MonoBehaviour
 		int randomValue = UnityEngine.Random.Range(0, 100);
 		if (DataManager.Instance._gameSettings._adRatebuff > randomValue)
 		{
-			CallbackDelegate OnComplete = delegate
+			CallbackDelegate onComplete = delegate
 			{
 				PopupManager.Instance.SetActiveFalse();
-				Action _CompleteAction = delegate
+				Action completeAction = delegate
 				{
 					PassiveManager.Instance.AdsBuffFlag = true;
 					PopupManager.Instance.SetActiveFalse();
@@ -481,7 +477,7 @@ public class GameResultManager : MonoBehaviour
 					Debug.Log("GameResultManager - OnRestart() - CompleteAction");
 					Application.LoadLevelAsync(2);
 				};
-				Action _FaieldAction = delegate
+				Action failedAction = delegate
 				{
 					CallbackDelegate restartGame = delegate
 					{
@@ -497,7 +493,7 @@ public class GameResultManager : MonoBehaviour
 					};
 					PopupManager.Instance.ActivePopup("Error_0", restartGame, restartGame, restartGame);
 				};
-				AdSwitcherManager.Show(_CompleteAction, _FaieldAction);
+				AdSwitcherManager.Show(completeAction, failedAction);
 			};
 			CallbackDelegate onCancel = delegate
 			{
@@ -516,7 +512,7 @@ public class GameResultManager : MonoBehaviour
 				EveryplayManager.Instance.StopRecording();
 			}
 			PopupManager.Instance.DefaultBackKeyDelegate -= BackKeyDelegate;
-			PopupManager.Instance.ActivePopup("Buff_0", OnComplete, onCancel, onCancel);
+			PopupManager.Instance.ActivePopup("Buff_0", onComplete, onCancel, onCancel);
 			PopupManager.Instance.ExistBackKeyDelegate += StartGameDelegate;
 			return;
 		}

@@ -38,7 +38,7 @@ public class UIManager : MonoBehaviour
     public GameObject[] _skipAttackObj = null;
     public GameObject[] _skipAttackObjSmall = null;
     private int _skipattackeffectOrder = 0;
-    private int _skipattackeffectOrder1 = 0;
+    private int _skipattackeffectOrderSmall = 0;
 
     public ParticleSystem _attackBtnEffect = null;
     public ParticleSystem _attackBtnEffect1 = null;
@@ -118,10 +118,10 @@ public class UIManager : MonoBehaviour
 
     void Awake()
     {
-        _attackBtnCanvas = _tutorialAttackBtn.gameObject.GetComponent<Canvas>() as Canvas;
-        _shieldBtnCanvas = _tutorialSheildBtn.gameObject.GetComponent<Canvas>() as Canvas;
-        _skillBtnCanvas = _tutorialSkillBtn.gameObject.GetComponent<Canvas>() as Canvas;
-        _skillBulletCanvas = _tutorialSkillBulletBtn.gameObject.GetComponent<Canvas>() as Canvas;
+        _attackBtnCanvas = _tutorialAttackBtn.gameObject.GetComponent<Canvas>();
+        _shieldBtnCanvas = _tutorialSheildBtn.gameObject.GetComponent<Canvas>();
+        _skillBtnCanvas = _tutorialSkillBtn.gameObject.GetComponent<Canvas>();
+        _skillBulletCanvas = _tutorialSkillBulletBtn.gameObject.GetComponent<Canvas>();
     }
 
     //Use this for initialization
@@ -312,16 +312,16 @@ public class UIManager : MonoBehaviour
 
     public void SkipAttackEffectSmall()
     {
-        _skipAttackObjSmall[_skipattackeffectOrder1].SetActive(false);
-        Transform objTrans = _skipAttackObjSmall[_skipattackeffectOrder1].transform;
+        _skipAttackObjSmall[_skipattackeffectOrderSmall].SetActive(false);
+        Transform objTrans = _skipAttackObjSmall[_skipattackeffectOrderSmall].transform;
         float randomPosX = UnityEngine.Random.Range(-4.5f, 0f);
         float randomPosY = UnityEngine.Random.Range(0.5f, -2f);
-        objTrans.position = new Vector3(randomPosX, randomPosY, _skipAttackObjSmall[_skipattackeffectOrder1].transform.position.z);
-        _skipAttackObjSmall[_skipattackeffectOrder1++].SetActive(true);
+        objTrans.position = new Vector3(randomPosX, randomPosY, _skipAttackObjSmall[_skipattackeffectOrderSmall].transform.position.z);
+        _skipAttackObjSmall[_skipattackeffectOrderSmall++].SetActive(true);
 
-        if (_skipattackeffectOrder1 >= _skipAttackObjSmall.Length)
+        if (_skipattackeffectOrderSmall >= _skipAttackObjSmall.Length)
         {
-            _skipattackeffectOrder1 = 0;
+            _skipattackeffectOrderSmall = 0;
         }
     }
 
@@ -535,7 +535,7 @@ public class UIManager : MonoBehaviour
         TutorialSheildEventOn();
     }
 
-    public void ShowTutorialDialogue(string key, bool _isNotice = false)
+    public void ShowTutorialDialogue(string key, bool isNotice = false)
     {
         if (!_tutorialDialogueObject.activeSelf)
         {
@@ -544,7 +544,7 @@ public class UIManager : MonoBehaviour
         }
 
         _tutorialDialogue.text = LocalTextData.GetLocalText(key, DataManager.Instance._languageKey);
-        if (_isNotice)
+        if (isNotice)
         {
             _tutorialDialogueAnim.Play("Notice", -1, 0f);
         }
@@ -652,7 +652,7 @@ public class UIManager : MonoBehaviour
 
     public IEnumerator TutorialWait()
     {
-        TutorialBtnBlockOn(7);
+        TutorialBtnBlockOn(ETUTOBLOCK_ALL);
         yield return new WaitForSeconds(3f);
         _tutorialOKEffect.SetActive(false);
     }
@@ -725,7 +725,7 @@ public class UIManager : MonoBehaviour
         this._attackBtnCanvas.sortingLayerName = "UI";
         btn.enabled = true;
 
-        TutorialBtnBlockOn(7);
+        TutorialBtnBlockOn(ETUTOBLOCK_ALL);
 
         yield return new WaitForSeconds(1f);
         
@@ -740,7 +740,7 @@ public class UIManager : MonoBehaviour
 
     public void TutorialSkillEventOff()
     {
-        TutorialBtnBlockOn(7);
+        TutorialBtnBlockOn(ETUTOBLOCK_ALL);
         _tutorialBG.SetActive(false);
         this._skillBtnCanvas.sortingLayerName = "UI";
         this._skillBulletCanvas.sortingLayerName = "UI";
@@ -926,7 +926,7 @@ public class UIManager : MonoBehaviour
         {
             if (stage == DataManager.Instance._stageSplit.Count - 1)
             {
-                stage = 4;
+                stage = (int)E.STAGENAMEIMG.END;
             }
             else
             {

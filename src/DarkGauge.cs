@@ -143,9 +143,9 @@ public class DarkGauge : MonoBehaviour
         _currentCP -= 0.15f;
     }
 
-    public void DecreaseGauge(float num = 0.3f)
+    public void DecreaseGauge(float amount = 0.3f)
     {
-        _currentCP -= num;
+        _currentCP -= amount;
     }
 
     public void PlayerAttack()

@@ -869,7 +869,7 @@ public class GameManager : MonoBehaviour
 
     public void CoinDrain(Vector3 pos, int amount)
     {
-        float decimals = (float)amount;
+        float decimals = amount;
         float decimalsCount = 0;
         amount = Mathf.Min(amount, 5);
         pos = new Vector3(pos.x, pos.y + 1.0f, pos.z);

@@ -68,23 +68,23 @@ public class SkipController : MonoBehaviour {
 				int diff = (multi * 10) / 25;
 
 				_skipDifficultyText.text = LocalTextData.GetLocalText(string.Format("TEXT_STAGE{0}_NAME", diff + 1), DataManager.Instance._languageKey);
-				int num = diff%4;
-				switch(num)
+				int theme = diff%4;
+				switch(theme)
 				{
 				case 0:
-					_skipDifficultyText.color = new Color(0.8509804f/1f, 0.85882354f/1f, 0.72156864f/1f,1.0f);
+					_skipDifficultyText.color = new Color(0.8509804f, 0.85882354f, 0.72156864f,1.0f);
 					break;
 				case 1:
-					_skipDifficultyText.color = new Color(0.043137256f/1f, 0.7647059f/1f, 0.18039216f/1f,1.0f);
+					_skipDifficultyText.color = new Color(0.043137256f, 0.7647059f, 0.18039216f,1.0f);
 					break;
 				case 2:
-					_skipDifficultyText.color = new Color(0.20392157f/1f, 0.54509807f/1f, 0.9254902f/1f,1.0f);
+					_skipDifficultyText.color = new Color(0.20392157f, 0.54509807f, 0.9254902f,1.0f);
 					break;
 				case 3:
-					_skipDifficultyText.color = new Color(0.5019608f/1f, 0.23137255f/1f, 0.9843137f/1f,1.0f);
+					_skipDifficultyText.color = new Color(0.5019608f, 0.23137255f, 0.9843137f,1.0f);
 					break;
 				case 4:
-					_skipDifficultyText.color = new Color(0.79607844f/1f, 0.0f/1f, 0.0f/1f,0.0f);
+					_skipDifficultyText.color = new Color(0.79607844f, 0.0f, 0.0f,0.0f);
 					break;
 				}
 

@@ -130,8 +130,8 @@ public class SkipMinimapController : MonoBehaviour {
 			_skipGradeButtons[i].name = string.Format("{0}", i * 25);
 			if(i != 0)
 			{
-				Text temString = _skipGradeButtons[i].GetComponentInChildren<Text>(); 
-				_skipGradeTexts.Add(temString);
+				Text gradeText = _skipGradeButtons[i].GetComponentInChildren<Text>(); 
+				_skipGradeTexts.Add(gradeText);
 				_skipGradeTexts[i].text = string.Format("{0}", i * 25);
 				_skipGradeTexts[i].color = ColorTextButtonLock;
 				int idx = i - 1;
@@ -145,8 +145,8 @@ public class SkipMinimapController : MonoBehaviour {
 			}
 			else
 			{
-				Text temString = _skipGradeButtons[i].GetComponentInChildren<Text>();
-				_skipGradeTexts.Add(temString); 
+				Text gradeText = _skipGradeButtons[i].GetComponentInChildren<Text>();
+				_skipGradeTexts.Add(gradeText); 
 			}
 			_btnPos.Add(_skipGradeButtons[i].transform.localPosition);
 		}
@@ -313,10 +313,10 @@ public class SkipMinimapController : MonoBehaviour {
 			int roundCount = Mathf.Min(DataManager.Instance._gameSettings._stageJumpMax / 25, _skipGradeButtons.Length); 
 			clearCount = Mathf.Min(clearCount, roundCount);
 
-			float height = Mathf.Min(0.0f, - _skipGradeButtons[clearCount - 1].transform.localPosition.x);
+			float mapPosX = Mathf.Min(0.0f, - _skipGradeButtons[clearCount - 1].transform.localPosition.x);
 			RectTransform rec = _miniMapObject.GetComponent<RectTransform>();
-			height = Mathf.Max(height, -rec.rect.width);
-			_miniMapObject.transform.localPosition = new Vector3(height, transform.localPosition.y);
+			mapPosX = Mathf.Max(mapPosX, -rec.rect.width);
+			_miniMapObject.transform.localPosition = new Vector3(mapPosX, transform.localPosition.y);
 		}
 
 		_currentScoreBestText.text = string.Format("BEST {0}", highScore);
@@ -351,10 +351,10 @@ public class SkipMinimapController : MonoBehaviour {
 				_skipGradeButtons[i].interactable = false;
 			}
 
-			float height = Mathf.Min(0.0f, - _skipGradeButtons[clearCount - 1].transform.localPosition.x);
+			float mapPosX = Mathf.Min(0.0f, - _skipGradeButtons[clearCount - 1].transform.localPosition.x);
 			RectTransform rec = _miniMapObject.GetComponent<RectTransform>();
-			height = Mathf.Max(height, -rec.rect.width);
-			_miniMapObject.transform.localPosition = new Vector3(height, transform.localPosition.y);
+			mapPosX = Mathf.Max(mapPosX, -rec.rect.width);
+			_miniMapObject.transform.localPosition = new Vector3(mapPosX, transform.localPosition.y);
 
 			RefreshCost(clearCount);
 			_canSkipButtons.SetActive(true);

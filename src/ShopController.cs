@@ -101,8 +101,8 @@ public class ShopController : MonoBehaviour {
 	private float _DefB;
 	private float _DefC;
 	private string ATK;
-	private string SPD;
 	private string DEF;
+	private string SPD;
 	private string CRI;
 	StringBuilder _string = new StringBuilder();
 
@@ -114,12 +114,12 @@ public class ShopController : MonoBehaviour {
 		_upgradeWeaponText.text = LocalTextData.GetLocalText( "TEXT_WEAPON", DataManager.Instance._languageKey );
 		_upgradeCostumeText.text = LocalTextData.GetLocalText( "TEXT_COSTUME", DataManager.Instance._languageKey );
 		ATK = LocalTextData.GetLocalText( "TEXT_STAT_ATK", DataManager.Instance._languageKey );
-		SPD = LocalTextData.GetLocalText( "TEXT_STAT_DEF", DataManager.Instance._languageKey );
-		DEF = LocalTextData.GetLocalText( "TEXT_STAT_SPD", DataManager.Instance._languageKey );
+		DEF = LocalTextData.GetLocalText( "TEXT_STAT_DEF", DataManager.Instance._languageKey );
+		SPD = LocalTextData.GetLocalText( "TEXT_STAT_SPD", DataManager.Instance._languageKey );
 		CRI = LocalTextData.GetLocalText( "TEXT_STAT_CRT", DataManager.Instance._languageKey );
 		_atkText.text = ATK;
-		_defText.text = SPD;
-		_spdText.text = DEF;
+		_defText.text = DEF;
+		_spdText.text = SPD;
 		_criText.text = CRI;
 		SetWeapon ();
 		SetCostume ();
@@ -476,11 +476,11 @@ public class ShopController : MonoBehaviour {
 		PopupManager.Instance.ExistBackKeyDelegate -= ActiveExitAngelShop;
 		PopupManager.Instance.ExistBackKeyDelegate += SetAciveDoubleFalse;
 		PopupManager.Instance._existBackKeySkipActiveFalseState = false;
-		CallbackDelegate ok = delegate(object value2) {
+		CallbackDelegate ok = delegate(object value) {
 			SetAciveDoubleFalse();
 		};
 
-		CallbackDelegate cancel = delegate(object value2) {
+		CallbackDelegate cancel = delegate(object value) {
 			SetAciveDoubleFalse();
 		};
 
@@ -490,7 +490,7 @@ public class ShopController : MonoBehaviour {
 	public void ActiveExitAngelShop(){
 		PopupManager.Instance.ExistBackKeyDelegate -= ActiveExitAngelShop;
 		PopupManager.Instance.ExistBackKeyDelegate += SetAciveDoubleFalse;
-		CallbackDelegate ok = delegate(object value2) {
+		CallbackDelegate ok = delegate(object value) {
 			PopupManager.Instance.ExistBackKeyDelegate -= SetAciveDoubleFalse;
 			PopupManager.Instance.ExistBackKeyDelegate -= ActiveExitAngelShop;
 			PopupManager.Instance._existBackKeySkipActiveFalseState = false;
@@ -500,7 +500,7 @@ public class ShopController : MonoBehaviour {
 			PopupManager.Instance.SetActiveFalse(false);
 		};
 
-		CallbackDelegate cancel = delegate(object value2) {
+		CallbackDelegate cancel = delegate(object value) {
 			PopupManager.Instance.ExistBackKeyDelegate -= SetAciveDoubleFalse;
 			PopupManager.Instance.ExistBackKeyDelegate += ActiveExitAngelShop;
 			PopupManager.Instance._existBackKeySkipActiveFalseState = true;

@@ -338,9 +338,9 @@ public class TitleManager : MonoBehaviour {
 
 	public void CheckNotiStats()
 	{
-		if(DataManager.Instance._coin >= DataManager.Instance._upgradePrice[0]._data[DataManager.Instance.PlayerAtkLv]
-		   || DataManager.Instance._coin >= DataManager.Instance._upgradePrice[2]._data[DataManager.Instance.PlayerDefLv] 
-		   || DataManager.Instance._coin >= DataManager.Instance._upgradePrice[1]._data[DataManager.Instance.PlayerSpeedLv])
+		if(DataManager.Instance._coin >= DataManager.Instance._upgradePrice[(int)E.Upgrade.Attack]._data[DataManager.Instance.PlayerAtkLv]
+		   || DataManager.Instance._coin >= DataManager.Instance._upgradePrice[(int)E.Upgrade.Defence]._data[DataManager.Instance.PlayerDefLv] 
+		   || DataManager.Instance._coin >= DataManager.Instance._upgradePrice[(int)E.Upgrade.AttackSpeed]._data[DataManager.Instance.PlayerSpeedLv])
 		{
 			_SHOWNotiStats.SetActive(true);
             _showNotiOnStats.SetActive(true);

@@ -240,42 +240,42 @@ public class UpgradeStats : MonoBehaviour
 	{
 		if(string.Compare(this.name, "UpgradeAtk") == 0)
 		{
-			first = DataManager.Instance._upgradeData[0]._data._skillUnlock[0]._unlockLevel;
-			second = DataManager.Instance._upgradeData[0]._data._skillUnlock[1]._unlockLevel;
-			third = DataManager.Instance._upgradeData[0]._data._skillUnlock[2]._unlockLevel;
-			_unlockPassive.Add(DataManager.Instance._upgradeData[0]._data._skillUnlock[0]._passive);
-			_unlockPassive.Add(DataManager.Instance._upgradeData[0]._data._skillUnlock[1]._passive);
-			_unlockPassive.Add(DataManager.Instance._upgradeData[0]._data._skillUnlock[2]._passive);
+			first = DataManager.Instance._upgradeData[(int)E.Upgrade.Attack]._data._skillUnlock[0]._unlockLevel;
+			second = DataManager.Instance._upgradeData[(int)E.Upgrade.Attack]._data._skillUnlock[1]._unlockLevel;
+			third = DataManager.Instance._upgradeData[(int)E.Upgrade.Attack]._data._skillUnlock[2]._unlockLevel;
+			_unlockPassive.Add(DataManager.Instance._upgradeData[(int)E.Upgrade.Attack]._data._skillUnlock[0]._passive);
+			_unlockPassive.Add(DataManager.Instance._upgradeData[(int)E.Upgrade.Attack]._data._skillUnlock[1]._passive);
+			_unlockPassive.Add(DataManager.Instance._upgradeData[(int)E.Upgrade.Attack]._data._skillUnlock[2]._passive);
 
-			_string.AppendFormat("{0} +{1}", LocalTextData.GetLocalText("TEXT_STAT_ATK", DataManager.Instance._languageKey), DataManager.Instance._upgradeData[0]._data._increaseAmount);
+			_string.AppendFormat("{0} +{1}", LocalTextData.GetLocalText("TEXT_STAT_ATK", DataManager.Instance._languageKey), DataManager.Instance._upgradeData[(int)E.Upgrade.Attack]._data._increaseAmount);
             showIncText.text = _string.ToString();
             _string.Length = 0;
 		}
 
 		if(string.Compare(this.name, "UpgradeSpd") == 0)
 		{
-			first = DataManager.Instance._upgradeData[1]._data._skillUnlock[0]._unlockLevel;
-			second = DataManager.Instance._upgradeData[1]._data._skillUnlock[1]._unlockLevel;
-			third = DataManager.Instance._upgradeData[1]._data._skillUnlock[2]._unlockLevel;
-			_unlockPassive.Add(DataManager.Instance._upgradeData[1]._data._skillUnlock[0]._passive);
-			_unlockPassive.Add(DataManager.Instance._upgradeData[1]._data._skillUnlock[1]._passive);
-			_unlockPassive.Add(DataManager.Instance._upgradeData[1]._data._skillUnlock[2]._passive);
+			first = DataManager.Instance._upgradeData[(int)E.Upgrade.AttackSpeed]._data._skillUnlock[0]._unlockLevel;
+			second = DataManager.Instance._upgradeData[(int)E.Upgrade.AttackSpeed]._data._skillUnlock[1]._unlockLevel;
+			third = DataManager.Instance._upgradeData[(int)E.Upgrade.AttackSpeed]._data._skillUnlock[2]._unlockLevel;
+			_unlockPassive.Add(DataManager.Instance._upgradeData[(int)E.Upgrade.AttackSpeed]._data._skillUnlock[0]._passive);
+			_unlockPassive.Add(DataManager.Instance._upgradeData[(int)E.Upgrade.AttackSpeed]._data._skillUnlock[1]._passive);
+			_unlockPassive.Add(DataManager.Instance._upgradeData[(int)E.Upgrade.AttackSpeed]._data._skillUnlock[2]._passive);
 
-            _string.AppendFormat("{0} +{1}", LocalTextData.GetLocalText("TEXT_STAT_SPD", DataManager.Instance._languageKey), DataManager.Instance._upgradeData[1]._data._increaseAmount);
+            _string.AppendFormat("{0} +{1}", LocalTextData.GetLocalText("TEXT_STAT_SPD", DataManager.Instance._languageKey), DataManager.Instance._upgradeData[(int)E.Upgrade.AttackSpeed]._data._increaseAmount);
             showIncText.text = _string.ToString();
             _string.Length = 0;
 		}
 
 		if(string.Compare(this.name, "UpgradeGrd") == 0)
 		{
-			first = DataManager.Instance._upgradeData[2]._data._skillUnlock[0]._unlockLevel;
-			second = DataManager.Instance._upgradeData[2]._data._skillUnlock[1]._unlockLevel;
-			third = DataManager.Instance._upgradeData[2]._data._skillUnlock[2]._unlockLevel;
-			_unlockPassive.Add(DataManager.Instance._upgradeData[2]._data._skillUnlock[0]._passive);
-			_unlockPassive.Add(DataManager.Instance._upgradeData[2]._data._skillUnlock[1]._passive);
-			_unlockPassive.Add(DataManager.Instance._upgradeData[2]._data._skillUnlock[2]._passive);
+			first = DataManager.Instance._upgradeData[(int)E.Upgrade.Defence]._data._skillUnlock[0]._unlockLevel;
+			second = DataManager.Instance._upgradeData[(int)E.Upgrade.Defence]._data._skillUnlock[1]._unlockLevel;
+			third = DataManager.Instance._upgradeData[(int)E.Upgrade.Defence]._data._skillUnlock[2]._unlockLevel;
+			_unlockPassive.Add(DataManager.Instance._upgradeData[(int)E.Upgrade.Defence]._data._skillUnlock[0]._passive);
+			_unlockPassive.Add(DataManager.Instance._upgradeData[(int)E.Upgrade.Defence]._data._skillUnlock[1]._passive);
+			_unlockPassive.Add(DataManager.Instance._upgradeData[(int)E.Upgrade.Defence]._data._skillUnlock[2]._passive);
 
-			_string.AppendFormat("{0} +{1}", LocalTextData.GetLocalText("TEXT_STAT_DEF", DataManager.Instance._languageKey), DataManager.Instance._upgradeData[2]._data._increaseAmount);
+			_string.AppendFormat("{0} +{1}", LocalTextData.GetLocalText("TEXT_STAT_DEF", DataManager.Instance._languageKey), DataManager.Instance._upgradeData[(int)E.Upgrade.Defence]._data._increaseAmount);
             showIncText.text = _string.ToString();
             _string.Length = 0;
 		}
@@ -285,25 +285,25 @@ public class UpgradeStats : MonoBehaviour
 	{
 		if(string.Compare(this.name, "UpgradeAtk") == 0)
 		{
-			first = DataManager.Instance._upgradeData[0]._data._skillUnlock[0]._unlockLevel;
-			second = DataManager.Instance._upgradeData[0]._data._skillUnlock[1]._unlockLevel;
-			third = DataManager.Instance._upgradeData[0]._data._skillUnlock[2]._unlockLevel;
+			first = DataManager.Instance._upgradeData[(int)E.Upgrade.Attack]._data._skillUnlock[0]._unlockLevel;
+			second = DataManager.Instance._upgradeData[(int)E.Upgrade.Attack]._data._skillUnlock[1]._unlockLevel;
+			third = DataManager.Instance._upgradeData[(int)E.Upgrade.Attack]._data._skillUnlock[2]._unlockLevel;
 			_Index = DataManager.Instance.PlayerAtkLv;
 		}
 
 		if(string.Compare(this.name, "UpgradeSpd") == 0)
 		{
-			first = DataManager.Instance._upgradeData[1]._data._skillUnlock[0]._unlockLevel;
-			second = DataManager.Instance._upgradeData[1]._data._skillUnlock[1]._unlockLevel;
-			third = DataManager.Instance._upgradeData[1]._data._skillUnlock[2]._unlockLevel;
+			first = DataManager.Instance._upgradeData[(int)E.Upgrade.AttackSpeed]._data._skillUnlock[0]._unlockLevel;
+			second = DataManager.Instance._upgradeData[(int)E.Upgrade.AttackSpeed]._data._skillUnlock[1]._unlockLevel;
+			third = DataManager.Instance._upgradeData[(int)E.Upgrade.AttackSpeed]._data._skillUnlock[2]._unlockLevel;
 			_Index = DataManager.Instance.PlayerSpeedLv;
 		}
 
 		if(string.Compare(this.name, "UpgradeGrd") == 0)
 		{
-			first = DataManager.Instance._upgradeData[2]._data._skillUnlock[0]._unlockLevel;
-			second = DataManager.Instance._upgradeData[2]._data._skillUnlock[1]._unlockLevel;
-			third = DataManager.Instance._upgradeData[2]._data._skillUnlock[2]._unlockLevel;
+			first = DataManager.Instance._upgradeData[(int)E.Upgrade.Defence]._data._skillUnlock[0]._unlockLevel;
+			second = DataManager.Instance._upgradeData[(int)E.Upgrade.Defence]._data._skillUnlock[1]._unlockLevel;
+			third = DataManager.Instance._upgradeData[(int)E.Upgrade.Defence]._data._skillUnlock[2]._unlockLevel;
 			_Index = DataManager.Instance.PlayerDefLv;
 		}
 	}
@@ -317,22 +317,22 @@ public class UpgradeStats : MonoBehaviour
 				if(_Save) DataManager.Instance.PlayerAtkLv++;
 				if(_Index != third)
 				{
-					price =DataManager.Instance._upgradePrice[0]._data[_Index];
-					_showPrice.text = DataManager.Instance._upgradePrice[0]._data[++_Index].ToString();
+					price =DataManager.Instance._upgradePrice[(int)E.Upgrade.Attack]._data[_Index];
+					_showPrice.text = DataManager.Instance._upgradePrice[(int)E.Upgrade.Attack]._data[++_Index].ToString();
 				}
 				else
 				{
-					price =DataManager.Instance._upgradePrice[0]._data[_Index];
-					_showPrice.text = DataManager.Instance._upgradePrice[0]._data[_Index++].ToString();
+					price =DataManager.Instance._upgradePrice[(int)E.Upgrade.Attack]._data[_Index];
+					_showPrice.text = DataManager.Instance._upgradePrice[(int)E.Upgrade.Attack]._data[_Index++].ToString();
 				}
-				_showCurrentUpgradeStat += DataManager.Instance._upgradeData[0]._data._increaseAmount;
+				_showCurrentUpgradeStat += DataManager.Instance._upgradeData[(int)E.Upgrade.Attack]._data._increaseAmount;
 				_upgradeController.CalculateAll();
 			}
 			else
 			{
 				_Index = DataManager.Instance.PlayerAtkLv;
-				price =DataManager.Instance._upgradePrice[0]._data[_Index];
-				_showCurrentUpgradeStat += _Index * DataManager.Instance._upgradeData[0]._data._increaseAmount;
+				price =DataManager.Instance._upgradePrice[(int)E.Upgrade.Attack]._data[_Index];
+				_showCurrentUpgradeStat += _Index * DataManager.Instance._upgradeData[(int)E.Upgrade.Attack]._data._increaseAmount;
 			}
 			
 			_string.AppendFormat("{0} +{1}", LocalTextData.GetLocalText("TEXT_STAT_ATK", DataManager.Instance._languageKey), _showCurrentUpgradeStat);
@@ -348,22 +348,22 @@ public class UpgradeStats : MonoBehaviour
 				if(_Save) DataManager.Instance.PlayerSpeedLv++;
 				if(_Index != third)
 				{
-					price =DataManager.Instance._upgradePrice[1]._data[_Index];
-					_showPrice.text = DataManager.Instance._upgradePrice[1]._data[++_Index].ToString();
+					price =DataManager.Instance._upgradePrice[(int)E.Upgrade.AttackSpeed]._data[_Index];
+					_showPrice.text = DataManager.Instance._upgradePrice[(int)E.Upgrade.AttackSpeed]._data[++_Index].ToString();
 				}
 				else
 				{
-					price =DataManager.Instance._upgradePrice[1]._data[_Index];
-					_showPrice.text = DataManager.Instance._upgradePrice[1]._data[_Index++].ToString();
+					price =DataManager.Instance._upgradePrice[(int)E.Upgrade.AttackSpeed]._data[_Index];
+					_showPrice.text = DataManager.Instance._upgradePrice[(int)E.Upgrade.AttackSpeed]._data[_Index++].ToString();
 				}
-				_showCurrentUpgradeStat += DataManager.Instance._upgradeData[1]._data._increaseAmount;
+				_showCurrentUpgradeStat += DataManager.Instance._upgradeData[(int)E.Upgrade.AttackSpeed]._data._increaseAmount;
 				_upgradeController.CalculateAll();
 			}
 			else
 			{
 				_Index = DataManager.Instance.PlayerSpeedLv;
-				price =DataManager.Instance._upgradePrice[1]._data[_Index];
-				_showCurrentUpgradeStat += _Index * DataManager.Instance._upgradeData[1]._data._increaseAmount;
+				price =DataManager.Instance._upgradePrice[(int)E.Upgrade.AttackSpeed]._data[_Index];
+				_showCurrentUpgradeStat += _Index * DataManager.Instance._upgradeData[(int)E.Upgrade.AttackSpeed]._data._increaseAmount;
 			}
 
 			_string.AppendFormat("{0} +{1}", LocalTextData.GetLocalText("TEXT_STAT_SPD", DataManager.Instance._languageKey), _showCurrentUpgradeStat);
@@ -379,22 +379,22 @@ public class UpgradeStats : MonoBehaviour
 				if(_Save) DataManager.Instance.PlayerDefLv++;
 				if(_Index != third)
 				{
-					price =DataManager.Instance._upgradePrice[2]._data[_Index];
-					_showPrice.text = DataManager.Instance._upgradePrice[2]._data[++_Index].ToString();
+					price =DataManager.Instance._upgradePrice[(int)E.Upgrade.Defence]._data[_Index];
+					_showPrice.text = DataManager.Instance._upgradePrice[(int)E.Upgrade.Defence]._data[++_Index].ToString();
 				}
 				else
 				{
-					price =DataManager.Instance._upgradePrice[2]._data[_Index];
-					_showPrice.text = DataManager.Instance._upgradePrice[2]._data[_Index++].ToString();
+					price =DataManager.Instance._upgradePrice[(int)E.Upgrade.Defence]._data[_Index];
+					_showPrice.text = DataManager.Instance._upgradePrice[(int)E.Upgrade.Defence]._data[_Index++].ToString();
 				}
-				_showCurrentUpgradeStat += DataManager.Instance._upgradeData[2]._data._increaseAmount;
+				_showCurrentUpgradeStat += DataManager.Instance._upgradeData[(int)E.Upgrade.Defence]._data._increaseAmount;
 				_upgradeController.CalculateAll();
 			}
 			else
 			{
 				_Index = DataManager.Instance.PlayerDefLv;
-				price =DataManager.Instance._upgradePrice[2]._data[_Index];
-				_showCurrentUpgradeStat += _Index * DataManager.Instance._upgradeData[2]._data._increaseAmount;
+				price =DataManager.Instance._upgradePrice[(int)E.Upgrade.Defence]._data[_Index];
+				_showCurrentUpgradeStat += _Index * DataManager.Instance._upgradeData[(int)E.Upgrade.Defence]._data._increaseAmount;
 			}
 
 			_string.AppendFormat("{0} +{1}", LocalTextData.GetLocalText("TEXT_STAT_DEF", DataManager.Instance._languageKey), _showCurrentUpgradeStat);
@@ -418,15 +418,15 @@ public class UpgradeStats : MonoBehaviour
 			{
 				if(string.Compare(this.name, "UpgradeAtk") == 0)
 				{
-					_string.AppendFormat("{0} +{1}", LocalTextData.GetLocalText("TEXT_STAT_ATK", DataManager.Instance._languageKey), DataManager.Instance._upgradeData[0]._data._increaseAmount);
+					_string.AppendFormat("{0} +{1}", LocalTextData.GetLocalText("TEXT_STAT_ATK", DataManager.Instance._languageKey), DataManager.Instance._upgradeData[(int)E.Upgrade.Attack]._data._increaseAmount);
 				}
 				else if(string.Compare(this.name, "UpgradeSpd") == 0)
 				{
-					_string.AppendFormat("{0} +{1}", LocalTextData.GetLocalText("TEXT_STAT_SPD", DataManager.Instance._languageKey), DataManager.Instance._upgradeData[1]._data._increaseAmount);
+					_string.AppendFormat("{0} +{1}", LocalTextData.GetLocalText("TEXT_STAT_SPD", DataManager.Instance._languageKey), DataManager.Instance._upgradeData[(int)E.Upgrade.AttackSpeed]._data._increaseAmount);
 				}
 				else if(string.Compare(this.name, "UpgradeGrd") == 0)
 				{
-					_string.AppendFormat("{0} +{1}", LocalTextData.GetLocalText("TEXT_STAT_DEF", DataManager.Instance._languageKey), DataManager.Instance._upgradeData[2]._data._increaseAmount);
+					_string.AppendFormat("{0} +{1}", LocalTextData.GetLocalText("TEXT_STAT_DEF", DataManager.Instance._languageKey), DataManager.Instance._upgradeData[(int)E.Upgrade.Defence]._data._increaseAmount);
 				}
                 showIncText.text = _string.ToString();
                 _string.Length = 0;

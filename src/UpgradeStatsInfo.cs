@@ -40,7 +40,7 @@ public class UpgradeStatsInfo : MonoBehaviour
 
 	private float space = 25f;
 
-	private float space2 = 32.5f;
+	private float skillSpace = 32.5f;
 
 	private StringBuilder _string = new StringBuilder();
 
@@ -105,14 +105,14 @@ public class UpgradeStatsInfo : MonoBehaviour
 		_rutine = StartCoroutine(SetCurrent(OnEnable: true));
 		SetStats();
 		SetPrice();
-		float yPos = 0f;
+		float xOffset = 0f;
 		if (index != 0 && index != 1)
 		{
 			if (index == first + 2 || index == second + 2)
 			{
-				yPos = _xSpace / 17f;
+				xOffset = _xSpace / 17f;
 			}
-			progress = new Vector2(_stats[index - 2].gameObject.transform.localPosition.x + yPos, progress.y);
+			progress = new Vector2(_stats[index - 2].gameObject.transform.localPosition.x + xOffset, progress.y);
 		}
 		isUpgrade = true;
 	}
@@ -132,7 +132,7 @@ public class UpgradeStatsInfo : MonoBehaviour
 		else
 		{
 			SoundManager.Instance.PlaySFXSound("SFX_bt_unable");
-			PopupManager.Instance.ActiveTostPopUp(LocalTextData.GetLocalText("TEXT_NOT_ENOUGH_GOLD", DataManager.Instance._languageKey), (Sprite)null);
+			PopupManager.Instance.ActiveTostPopUp(LocalTextData.GetLocalText("TEXT_NOT_ENOUGH_GOLD", DataManager.Instance._languageKey), null);
 		}
 	}
 
@@ -168,36 +168,36 @@ public class UpgradeStatsInfo : MonoBehaviour
 		_xSpace = 0f;
 		for (int i = 0; i < _stats.Count; i++)
 		{
-			bool flag = ((i >= index) ? false : true);
+			bool bought = ((i >= index) ? false : true);
 			if (i == first)
 			{
 				_xSpace += space / 2f;
-				_xSpace += space2;
-				_stats[i].SetItem(this, E.UPGRADETYPE.SKILL, _type, flag, i, DataManager.Instance._upgradeData[(int)_type]._data._skillUnlock[0]._passive, isUpgrade, OnEnable);
-				_xSpace += space2;
+				_xSpace += skillSpace;
+				_stats[i].SetItem(this, E.UPGRADETYPE.SKILL, _type, bought, i, DataManager.Instance._upgradeData[(int)_type]._data._skillUnlock[0]._passive, isUpgrade, OnEnable);
+				_xSpace += skillSpace;
 				_xSpace -= space / 2f;
 				continue;
 			}
 			if (i == second)
 			{
 				_xSpace += space / 2f;
-				_xSpace += space2;
-				_stats[i].SetItem(this, E.UPGRADETYPE.SKILL, _type, flag, i, DataManager.Instance._upgradeData[(int)_type]._data._skillUnlock[1]._passive, isUpgrade, OnEnable);
-				_xSpace += space2;
+				_xSpace += skillSpace;
+				_stats[i].SetItem(this, E.UPGRADETYPE.SKILL, _type, bought, i, DataManager.Instance._upgradeData[(int)_type]._data._skillUnlock[1]._passive, isUpgrade, OnEnable);
+				_xSpace += skillSpace;
 				_xSpace -= space / 2f;
 				continue;
 			}
 			if (i == third)
 			{
 				_xSpace += space / 2f;
-				_xSpace += space2;
-				_stats[i].SetItem(this, E.UPGRADETYPE.SKILL, _type, flag, i, DataManager.Instance._upgradeData[(int)_type]._data._skillUnlock[2]._passive, isUpgrade, OnEnable);
-				_xSpace += space2;
+				_xSpace += skillSpace;
+				_stats[i].SetItem(this, E.UPGRADETYPE.SKILL, _type, bought, i, DataManager.Instance._upgradeData[(int)_type]._data._skillUnlock[2]._passive, isUpgrade, OnEnable);
+				_xSpace += skillSpace;
 				_xSpace -= space / 2f;
 				continue;
 			}
 			_xSpace += space;
-			_stats[i].SetItem(this, E.UPGRADETYPE.NORMAL, _type, flag, i, "null", isUpgrade, OnEnable);
+			_stats[i].SetItem(this, E.UPGRADETYPE.NORMAL, _type, bought, i, "null", isUpgrade, OnEnable);
 		}
 		yield return null;
 		if (index >= 15)
@@ -226,9 +226,9 @@ public class UpgradeStatsInfo : MonoBehaviour
 		{
 			timeSinceStarted += 0.015f;
 			yield return new WaitForSeconds(0.001f);
-			float x2 = Mathf.Lerp(progress.x, moveTo, timeSinceStarted);
-			progress = new Vector2(x2, progress.y);
-			if (Mathf.Approximately(x2, moveTo) || x2 >= moveTo - 0.1f)
+			float newX = Mathf.Lerp(progress.x, moveTo, timeSinceStarted);
+			progress = new Vector2(newX, progress.y);
+			if (Mathf.Approximately(newX, moveTo) || newX >= moveTo - 0.1f)
 			{
 				StopCoroutine(_rutine);
 				_rutine = StartCoroutine(SetCurrent(OnEnable: false));

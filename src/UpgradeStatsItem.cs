@@ -89,12 +89,12 @@ public class UpgradeStatsItem : MonoBehaviour
 	{
 		if (!_iconlights.ContainsKey(_passive._index))
 		{
-			GameObject gameObject = Object.Instantiate(_itemSprite._iconLight, Vector3.zero, Quaternion.identity) as GameObject;
-			gameObject.transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
-			gameObject.transform.localPosition = new Vector3(0f, 0f, 0f);
-			gameObject.transform.SetParent(_sprite.gameObject.transform, worldPositionStays: false);
-			Animator value = gameObject.GetComponent<Animator>();
-			_iconlights.Add(_passive._index, value);
+			GameObject iconLight = Object.Instantiate(_itemSprite._iconLight, Vector3.zero, Quaternion.identity);
+			iconLight.transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
+			iconLight.transform.localPosition = new Vector3(0f, 0f, 0f);
+			iconLight.transform.SetParent(_sprite.gameObject.transform, worldPositionStays: false);
+			Animator iconLightAnimator = iconLight.GetComponent<Animator>();
+			_iconlights.Add(_passive._index, iconLightAnimator);
 		}
 		if (_passive._index == 8)
 		{

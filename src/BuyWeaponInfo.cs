@@ -5,8 +5,8 @@ using UnityEngine.UI;
 
 public class BuyWeaponInfo : MonoBehaviour
 {
-    private WeaponItem _data;
-    private CostumeItem _cData;
+    private WeaponItem _weaponItem;
+    private CostumeItem _costumeItem;
 
     public ParticleSystem _particle;
     public ParticleSystem _particle1;
@@ -23,8 +23,8 @@ public class BuyWeaponInfo : MonoBehaviour
     {
         PopupManager.Instance._currentActivePopUp.Add(this.gameObject);
         
-        _data = data;
-        _weaponName.text = _data._weaponName.text;
+        _weaponItem = data;
+        _weaponName.text = _weaponItem._weaponName.text;
         _image.color = new Color(data._data._rgb[0] / 255f, data._data._rgb[1] / 255f, data._data._rgb[2] / 255f, 100 / 255f);
         _particle.startColor = new Color(25 / 255f, 37 / 255f, 39 / 255f);
         _particle1.startColor = new Color(25 / 255f, 37 / 255f, 39 / 255f);
@@ -35,7 +35,7 @@ public class BuyWeaponInfo : MonoBehaviour
         _costumeUnLock.SetActive(false);
         
         _weaponImage.gameObject.SetActive(true);        
-        _weaponImage.sprite = _data._weaponSprite.sprite;
+        _weaponImage.sprite = _weaponItem._weaponSprite.sprite;
 
     }
 
@@ -43,8 +43,8 @@ public class BuyWeaponInfo : MonoBehaviour
     {
         PopupManager.Instance._currentActivePopUp.Add(this.gameObject);
 
-        _cData = data;
-        _weaponName.text = _cData._costumeName.text;
+        _costumeItem = data;
+        _weaponName.text = _costumeItem._costumeName.text;
         _particle.startColor = new Color(25 / 255f, 37 / 255f, 39 / 255f);
         _particle1.startColor = new Color(25 / 255f, 37 / 255f, 39 / 255f);
 
@@ -54,7 +54,7 @@ public class BuyWeaponInfo : MonoBehaviour
         _costumeImage.gameObject.SetActive(true);
 
         _weaponImage.gameObject.SetActive(false);        
-        _costumeImage.sprite = _cData._costumeSprite.sprite;
+        _costumeImage.sprite = _costumeItem._costumeSprite.sprite;
     }
 
     public void OnCloseBuyInfo()
@@ -62,8 +62,8 @@ public class BuyWeaponInfo : MonoBehaviour
         PopupManager.Instance._currentActivePopUp.Remove(this.gameObject);
 
         SoundManager.Instance.PlaySFXSound("SFX_bt_cancel");
-        _data = null;
-        _cData = null;
+        _weaponItem = null;
+        _costumeItem = null;
         this.gameObject.SetActive(false);
     }
 
@@ -71,9 +71,9 @@ public class BuyWeaponInfo : MonoBehaviour
     {
         SoundManager.Instance.PlaySFXSound("SFX_bt_ok");
 
-        if (_data != null)
+        if (_weaponItem != null)
             NativeShareManager.Instance.ShareMedia("DevilEater", LocalTextData.GetLocalText("TEXT_SHARE_FACEBOOK_WEAPON_AOS", DataManager.Instance._languageKey));
-        else if(_cData != null)
+        else if(_costumeItem != null)
             NativeShareManager.Instance.ShareMedia("DevilEater", LocalTextData.GetLocalText("TEXT_SHARE_FACEBOOK_COSTUME_AOS", DataManager.Instance._languageKey));
     }
 

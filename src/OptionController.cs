@@ -71,9 +71,8 @@ public class OptionController : MonoBehaviour
         {
             _sfxSprite.sprite = _sfxVolumeOn;
         }
-        float multiple = 1;
-        SoundManager.Instance._SFX_Source.volume = value*multiple;
-        SoundManager.Instance._BGMSFX_Source.volume = value * multiple;
+        SoundManager.Instance._SFX_Source.volume = value;
+        SoundManager.Instance._BGMSFX_Source.volume = value;
     }
 
     public void OnBGMButton()

@@ -14,7 +14,7 @@ public class RemindBuyPopUp : MonoBehaviour {
     public GameObject _weaponBuy, _costumeBuy;
 
     public void ShowPopUp(WeaponItem data) {
-        _weaponBGCirlce.color = new Color((float)data._data._rgb[0] / 255f, (float)data._data._rgb[1] / 255f, (float)data._data._rgb[2] / 255f, 70 / 255f);
+        _weaponBGCirlce.color = new Color(data._data._rgb[0] / 255f, data._data._rgb[1] / 255f, data._data._rgb[2] / 255f, 70 / 255f);
         _remindTitle.text = LocalTextData.GetLocalText("TEXT_BUY_CONFIRM_TITLE", DataManager.Instance._languageKey);
         _remindText.text = LocalTextData.GetLocalText("TEXT_BUY_CONFIRM_DESC", DataManager.Instance._languageKey);
         _yesButtonText.text = LocalTextData.GetLocalText("TEXT_CONFIRM_CAPS", DataManager.Instance._languageKey);

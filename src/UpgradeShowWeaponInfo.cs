@@ -53,9 +53,7 @@ public class UpgradeShowWeaponInfo : MonoBehaviour {
         _alpha.alpha = 1;
         _CloseButton.SetActive(true);
 
-        Vector3 _newVector = item.gameObject.transform.localPosition;
-
-		SetWeaponVector(item, _newVector);
+		SetWeaponVector(item, item.gameObject.transform.localPosition);
 
         _itemDesc.text = item._itemDesc;
         _itemDMG.text = item._itemDamage + " DMG";

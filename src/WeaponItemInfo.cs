@@ -32,12 +32,11 @@ public class WeaponItemInfo : MonoBehaviour
 		_thisTransform = GetComponent<RectTransform>();
 		_closeButton.SetActive(value: true);
 		float x = position.position.x;
-		float num = 0f;
 		base.transform.position = new Vector3(x, -0.4f, 0f);
 		base.transform.localPosition = new Vector3(base.transform.localPosition.x, -331f, 0f);
 		if (!isCurrentWeapon)
 		{
-			if (x > 0f + num)
+			if (x > 0f)
 			{
 				base.transform.position += Vector3.right * -0.1f;
 				_thisTransform.pivot = new Vector2(1f, 0f);

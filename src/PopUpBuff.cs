@@ -22,27 +22,27 @@ public class PopupBuff : PopupForm {
 
         _confirm1BtnText.text = LocalTextData.GetLocalText("TEXT_ENCOUNTER_OK_BT",DataManager.Instance._languageKey);
         _cancelBtnText.text = LocalTextData.GetLocalText("TEXT_ENCOUNTER_CANCEL_BT",DataManager.Instance._languageKey);
-		cfe = cancel;
-		cfc = callback; 
-		cfd = callback2;
+		cancelCallback = cancel;
+		confirmCallback = callback; 
+		confirm1Callback = callback2;
 	}
 		
 	public override void OnConfirm()
 	{
 		SoundManager.Instance.PlaySFXSound("SFX_bt_ok");
-		cfc(null);
+		confirmCallback(null);
 	}
 		
 	public override void OnCancel()
 	{
 		SoundManager.Instance.PlaySFXSound("SFX_bt_cancel");
-        cfe(null);
+        cancelCallback(null);
 	}
 
     public override void OnConfirm1()
     {
         SoundManager.Instance.PlaySFXSound("SFX_bt_ok");
-        cfd(null);
-        cfe(null);
+        confirm1Callback(null);
+        cancelCallback(null);
     }
 }

@@ -17,27 +17,27 @@ public class PopupCanSkip : PopupForm {
 		int skipCount = PlayerPrefs.GetInt("CanSkipOrder", 0);
 		_desc.text = string.Format(LocalTextData.GetLocalText(strDesc,DataManager.Instance._languageKey), skipCount*25);
 		_cancelBtnText.text = LocalTextData.GetLocalText("TEXT_CONFIRM_CAPS",DataManager.Instance._languageKey);
-		cfe = cancel;
-		cfc = callback;
-		cfd = callback2;
+		cancelCallback = cancel;
+		confirmCallback = callback;
+		confirm1Callback = callback2;
 	}
 
 	public override void OnConfirm()
 	{
 		SoundManager.Instance.PlaySFXSound("SFX_bt_ok");
-		cfc(null);
-		cfe(null);
+		confirmCallback(null);
+		cancelCallback(null);
 	}
 
 	public override void OnCancel()
 	{
-		cfe(null);
+		cancelCallback(null);
 	}
 
 	public override void OnConfirm1()
 	{
 		SoundManager.Instance.PlaySFXSound("SFX_bt_ok");
-		cfd(null);
-		cfe(null);
+		confirm1Callback(null);
+		cancelCallback(null);
 	}
 }

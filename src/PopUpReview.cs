@@ -20,25 +20,25 @@ public class PopupReview : PopupForm {
 
 
         _confirm1BtnText.text = LocalTextData.GetLocalText("TEXT_RATE_LATER",DataManager.Instance._languageKey);
-		cfe = cancel;
-		cfc = callback; 
-		cfd = callback2;
+		cancelCallback = cancel;
+		confirmCallback = callback; 
+		confirm1Callback = callback2;
 	}
 
 	public override void OnConfirm()
 	{
-        cfc(null);
-        cfe(null);
+        confirmCallback(null);
+        cancelCallback(null);
 	}
 
 	public override void OnCancel()
 	{
-        cfe(null);
+        cancelCallback(null);
 	}
 
     public override void OnConfirm1()
     {
-        cfd(null);
-        cfe(null);
+        confirm1Callback(null);
+        cancelCallback(null);
     }
 }

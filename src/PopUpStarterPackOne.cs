@@ -73,9 +73,9 @@ public class PopupStarterPackOne : PopupForm {
         _StarterPackWarningDesc3.text = LocalTextData.GetLocalText("TEXT_PKG_DESC2", DataManager.Instance._languageKey);
         _Item2PriceText.text = LocalTextData.GetLocalText("TEXT_PKG_ITEM2_PRICE", DataManager.Instance._languageKey);
         _Item3PriceText.text = LocalTextData.GetLocalText("TEXT_PKG_ITEM3_PRICE", DataManager.Instance._languageKey);
-        cfe = cancel;
-        cfc = callback;
-        cfd = callback2;
+        cancelCallback = cancel;
+        confirmCallback = callback;
+        confirm1Callback = callback2;
         for (int i = 0; i < _souldOut.Count; i++)
         {
             switch (DataManager.Instance._languageKey)
@@ -94,7 +94,7 @@ public class PopupStarterPackOne : PopupForm {
 	public void OnConfirm(int index)
 	{
 		SoundManager.Instance.PlaySFXSound("SFX_bt_ok");
-		cfc(index);
+		confirmCallback(index);
 
 	}
 
@@ -102,11 +102,11 @@ public class PopupStarterPackOne : PopupForm {
 	public override void OnCancel()
 	{
 		SoundManager.Instance.PlaySFXSound("SFX_bt_cancel");
-		cfe(null);
+		cancelCallback(null);
 	}
     public override void OnConfirm1()
     {
-        cfd(null);
+        confirm1Callback(null);
     }
 
     public void SetSoldOut()

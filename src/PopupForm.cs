@@ -10,9 +10,9 @@ public class PopupForm : MonoBehaviour, IPopup
 
 
 
-    protected CallbackDelegate cfc;
-    protected CallbackDelegate cfd;
-    protected CallbackDelegate cfe;
+    protected CallbackDelegate confirmCallback;
+    protected CallbackDelegate confirm1Callback;
+    protected CallbackDelegate cancelCallback;
 
     void Start()
     {

@@ -1003,7 +1003,7 @@ public class DataManager : MonoBehaviour
     #region GameLogicMethod
     private void SetBestScore(int bestScore)
     {
-        GLManager.saveDataTableList[0]["saveValue"] = ( string.Empty + bestScore ) as string;
+        GLManager.saveDataTableList[0]["saveValue"] = string.Empty + bestScore;
         GLManager.SaveData();
         TrackingManager.SetUserLevel(Instance._highScore);
     }
@@ -1014,7 +1014,7 @@ public class DataManager : MonoBehaviour
     }
     private void SetCoin(int coin)
     {
-        GLManager.saveDataTableList[1]["saveValue"] = (string.Empty + coin) as string;        
+        GLManager.saveDataTableList[1]["saveValue"] = string.Empty + coin;        
         GLManager.SaveData();
     }
 
@@ -1028,7 +1028,7 @@ public class DataManager : MonoBehaviour
     //a코인
     private void SetACoin(int coin)
     {
-        GLManager.costumeDataTableList[0]["saveValue"] = (string.Empty + coin) as string;        
+        GLManager.costumeDataTableList[0]["saveValue"] = string.Empty + coin;        
         GLManager.SaveCostumeData();
     }
 
@@ -1040,14 +1040,14 @@ public class DataManager : MonoBehaviour
 
     private void SetUpgrade(int index, int value)
     {
-        GLManager.saveDataTableList[2+index]["saveValue"] = (string.Empty + value) as string;
+        GLManager.saveDataTableList[2+index]["saveValue"] = string.Empty + value;
         GLManager.SaveData();
     }
 
     private int GetUpgrade(int index)
     {
-        int upatkLv = System.Convert.ToInt32(GLManager.saveDataTableList[2 + index]["saveValue"]);
-        return upatkLv;
+        int upgradeLv = System.Convert.ToInt32(GLManager.saveDataTableList[2 + index]["saveValue"]);
+        return upgradeLv;
     }
 
     private int GetUserItemID()
@@ -1058,19 +1058,19 @@ public class DataManager : MonoBehaviour
 
     private void SetUserItemID(int ID)
     {
-        GLManager.saveDataTableList[5]["saveValue"] = (string.Empty + ID ) as string;
+        GLManager.saveDataTableList[5]["saveValue"] = string.Empty + ID;
         GLManager.SaveData();
     }
 
     private int GetUserCostumeID()
     {
-        int userItemID = System.Convert.ToInt32(GLManager.costumeDataTableList[1]["saveValue"]);
-        return userItemID;
+        int userCostumeID = System.Convert.ToInt32(GLManager.costumeDataTableList[1]["saveValue"]);
+        return userCostumeID;
     }
 
     private void SetUserCostumeID(int ID)
     {
-        GLManager.costumeDataTableList[1]["saveValue"] = (string.Empty + ID) as string;
+        GLManager.costumeDataTableList[1]["saveValue"] = string.Empty + ID;
         GLManager.SaveCostumeData();
     }
     #endregion
@@ -1078,12 +1078,12 @@ public class DataManager : MonoBehaviour
     #region UnlockDataMethod
     public void SetUserAchieveProgress(E.ACHIEVEMANT index, int value)
     {
-        GLManager.achievemantTableList[(int)index]["saveValue"] = (string.Empty + value) as string;
+        GLManager.achievemantTableList[(int)index]["saveValue"] = string.Empty + value;
         GLManager.SaveAchieveData();
     }
     public void SetUserAchieveProgress(int index, int value)
     {
-        GLManager.achievemantTableList[index]["saveValue"] = (string.Empty + value) as string;
+        GLManager.achievemantTableList[index]["saveValue"] = string.Empty + value;
         GLManager.SaveAchieveData();
     }
     public int GetUserAchieveProgress(E.ACHIEVEMANT index)
@@ -1166,26 +1166,26 @@ public class DataManager : MonoBehaviour
     
     private void SetBGMVolume(float value)
     {
-        GLManager.saveDataTableList[6]["saveValue"] = (string.Empty + value) as string;
+        GLManager.saveDataTableList[6]["saveValue"] = string.Empty + value;
         GLManager.SaveData();
     }
 
     private float GetBGMVolume()
     {
-        float upatkLv = System.Convert.ToSingle(GLManager.saveDataTableList[6]["saveValue"]);
-        return upatkLv;
+        float volume = System.Convert.ToSingle(GLManager.saveDataTableList[6]["saveValue"]);
+        return volume;
     }
 
     private void SetSFXVolume(float value)
     {
-        GLManager.saveDataTableList[7]["saveValue"] = (string.Empty + value) as string;
+        GLManager.saveDataTableList[7]["saveValue"] = string.Empty + value;
         GLManager.SaveData();
     }
 
     private float GetSFXVolume()
     {
-        float upatkLv = System.Convert.ToSingle(GLManager.saveDataTableList[7]["saveValue"]);
-        return upatkLv;
+        float volume = System.Convert.ToSingle(GLManager.saveDataTableList[7]["saveValue"]);
+        return volume;
     }
 
 

@@ -578,14 +578,14 @@ public class DataManager : MonoBehaviour
         else
             data = JSON.Parse(_enemyseqDataAsset.text);
 
-        JSONNode parsedEnemydatas = data["Sequence"];
+        JSONNode parsedSequences = data["Sequence"];
 
         for (int i = 0; i < _seqKey.Count; i++)
         {
             EnemySeqData enemyseqData = new EnemySeqData();
             enemyseqData._seq = new List<Sequence>();
 
-            JSONNode parsedEnemySeqDatas = parsedEnemydatas[_seqKey[i]];
+            JSONNode parsedEnemySeqDatas = parsedSequences[_seqKey[i]];
 
             for (int j = 0; j < parsedEnemySeqDatas.Count; j++)
             {
@@ -838,20 +838,20 @@ public class DataManager : MonoBehaviour
         else
             data = CSVReader.SplitCsvGrid(_achieveDataAsset.text);
 
-        int rows = data.GetUpperBound(0);
-        int column = data.GetUpperBound(1);
+        int columns = data.GetUpperBound(0);
+        int rows = data.GetUpperBound(1);
 
-        for (int j = 1; j < column; j++)
+        for (int j = 1; j < rows; j++)
         {
-            AchievemantData temp = new AchievemantData();
-            temp._index = System.Convert.ToInt32(data[0, j]);
-            temp._name = data[1, j];
-            temp._desc = data[2, j];
-            temp._achievetype = UtilFuncs.GetAchieveType(data[3, j]);
-            temp._succesCount = System.Convert.ToInt32(data[4, j]);
-            temp._rewardType = UtilFuncs.GetRewardType(data[5, j]);
-            temp._reward = System.Convert.ToInt32(data[6, j]);
-            _achieveData.Add(temp);
+            AchievemantData achieveData = new AchievemantData();
+            achieveData._index = System.Convert.ToInt32(data[0, j]);
+            achieveData._name = data[1, j];
+            achieveData._desc = data[2, j];
+            achieveData._achievetype = UtilFuncs.GetAchieveType(data[3, j]);
+            achieveData._succesCount = System.Convert.ToInt32(data[4, j]);
+            achieveData._rewardType = UtilFuncs.GetRewardType(data[5, j]);
+            achieveData._reward = System.Convert.ToInt32(data[6, j]);
+            _achieveData.Add(achieveData);
         }
     }
 
@@ -864,20 +864,20 @@ public class DataManager : MonoBehaviour
         else
             data = CSVReader.SplitCsvGrid(_dailyAchieveDataAsset.text);
 
-        int rows = data.GetUpperBound(0);
-        int column = data.GetUpperBound(1);
+        int columns = data.GetUpperBound(0);
+        int rows = data.GetUpperBound(1);
 
-        for (int j = 1; j < column; j++)
+        for (int j = 1; j < rows; j++)
         {
-            AchievemantData temp = new AchievemantData();
-            temp._index = System.Convert.ToInt32(data[0, j]);
-            temp._name = data[1, j];
-            temp._desc = data[2, j];
-            temp._achievetype = UtilFuncs.GetAchieveType(data[3, j]);
-            temp._succesCount = System.Convert.ToInt32(data[4, j]);
-            temp._rewardType = UtilFuncs.GetRewardType(data[5, j]);
-            temp._reward = System.Convert.ToInt32(data[6, j]);
-            _dailyAchieveData.Add(temp);
+            AchievemantData achieveData = new AchievemantData();
+            achieveData._index = System.Convert.ToInt32(data[0, j]);
+            achieveData._name = data[1, j];
+            achieveData._desc = data[2, j];
+            achieveData._achievetype = UtilFuncs.GetAchieveType(data[3, j]);
+            achieveData._succesCount = System.Convert.ToInt32(data[4, j]);
+            achieveData._rewardType = UtilFuncs.GetRewardType(data[5, j]);
+            achieveData._reward = System.Convert.ToInt32(data[6, j]);
+            _dailyAchieveData.Add(achieveData);
         }
     }
     public void RequestGameSettings(WWW www = null)

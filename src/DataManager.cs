@@ -1427,7 +1427,7 @@ public class DataManager : MonoBehaviour
         {
             _StatsNotiState = false;
         }
-        else if (_coin >= _upgradePrice[0]._data[PlayerAtkLv])
+        else if (_coin >= _upgradePrice[(int)E.Upgrade.Attack]._data[PlayerAtkLv])
         {
             _StatsNotiState = true;
             if (eventOnCoinChangeValue != null)
@@ -1448,7 +1448,7 @@ public class DataManager : MonoBehaviour
         {
             _StatsNotiState = false;
         }
-        else if (_coin >= _upgradePrice[2]._data[PlayerDefLv])
+        else if (_coin >= _upgradePrice[(int)E.Upgrade.Defence]._data[PlayerDefLv])
         {
             _StatsNotiState = true;
             if (eventOnCoinChangeValue != null)
@@ -1469,7 +1469,7 @@ public class DataManager : MonoBehaviour
             {
                 _StatsNotiState = false;
             }
-            else if (_coin >= _upgradePrice[1]._data[PlayerSpeedLv])
+            else if (_coin >= _upgradePrice[(int)E.Upgrade.AttackSpeed]._data[PlayerSpeedLv])
             {
                 _StatsNotiState = true;
                 if (eventOnCoinChangeValue != null)

@@ -45,10 +45,10 @@ namespace WELROFEN
 			rDel.Padding = PaddingMode.Zeros;
 			ICryptoTransform cTransform = rDel.CreateEncryptor();
 			
-			byte[] originByte = cTransform.TransformFinalBlock(bytes, 0, bytes.Length);
-			byte[] encodedByte =  new byte[originByte.Length+headLCAES.Length];
+			byte[] encryptedByte = cTransform.TransformFinalBlock(bytes, 0, bytes.Length);
+			byte[] encodedByte =  new byte[encryptedByte.Length+headLCAES.Length];
 			Array.Copy( headLCAES, 0, encodedByte, 0, headLCAES.Length);
-			Array.Copy( originByte, 0, encodedByte, headLCAES.Length, originByte.Length);
+			Array.Copy( encryptedByte, 0, encodedByte, headLCAES.Length, encryptedByte.Length);
 			cTransform.Dispose();
 			rDel.Dispose();
 			
